@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class AndroidNativeParent : MonoBehaviour
+{
+	private void Awake()
+	{
+		// Forces the object active and keeps it across scene loads.
+		base.gameObject.SetActive(value: true);
+		Object.DontDestroyOnLoad(base.gameObject);
+	}
+}

@@ -1,0 +1,8 @@
+using System;
+
+[Serializable]
+public class ObjectAnimation
+{
+    public string AnimationName;
+    public ObjectPartAnimable AnimationPart;
+}

@@ -1,0 +1,12 @@
+using System;
+
+[Serializable]
+public class UVPartCurve
+{
+    public bool Enabled;
+
+    public bool Additive;
+
+    public ObjectPartCurveOffset CurveX;
+    public ObjectPartCurveOffset CurveY;
+}
