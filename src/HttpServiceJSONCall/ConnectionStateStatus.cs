@@ -1,0 +1,11 @@
+namespace HttpServiceJSONCall
+{
+    /// <summary>
+    /// Outcome of a server call.
+    /// </summary>
+    public enum ConnectionStateStatus
+    {
+        Success,
+        Error
+    }
+}

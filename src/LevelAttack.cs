@@ -1,0 +1,8 @@
+/// <summary>
+/// State of the attack scene: which of the opponent's maps is attacked and what stands on them.
+/// </summary>
+public class LevelAttack
+{
+    public static int CurrentMapToAttackSelected;
+    public static MapDescription OpponentMapDescription = new MapDescription();
+}

@@ -1,0 +1,14 @@
+namespace UnityEngine
+{
+    /// <summary>
+    /// How serious a logged message is.
+    /// </summary>
+    public enum LogLevel
+    {
+        Low,
+        Normal,
+        Medium,
+        High,
+        Error
+    }
+}

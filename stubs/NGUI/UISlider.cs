@@ -1,0 +1,14 @@
+// Stand-in for NGUI's UISlider: keeps its value between 0 and 1.
+using UnityEngine;
+
+public class UISlider : MonoBehaviour
+{
+    [SerializeField]
+    protected float mValue = 1f;
+
+    public float value
+    {
+        get { return mValue; }
+        set { mValue = Mathf.Clamp01(value); }
+    }
+}

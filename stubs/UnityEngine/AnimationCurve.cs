@@ -1,0 +1,72 @@
+// Stand-in for the Unity engine (UnityEngine.AnimationCurve): keys sorted by time; Evaluate interpolates
+// linearly between keys and holds the first and last values outside them.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    [Serializable]
+    public class AnimationCurve
+    {
+        public List<Keyframe> m_keys;
+
+        public AnimationCurve(params Keyframe[] keys)
+        {
+            m_keys = new List<Keyframe>(keys);
+            m_keys.Sort((a, b) => a.time.CompareTo(b.time));
+        }
+
+        public Keyframe[] keys
+        {
+            get { return m_keys.ToArray(); }
+            set { m_keys = new List<Keyframe>(value); }
+        }
+
+        public int length
+        {
+            get { return m_keys.Count; }
+        }
+
+        public int AddKey(float time, float value)
+        {
+            int index = 0;
+            while (index < m_keys.Count && m_keys[index].time < time)
+            {
+                index++;
+            }
+            if (index < m_keys.Count && m_keys[index].time == time)
+            {
+                return -1;
+            }
+            m_keys.Insert(index, new Keyframe(time, value));
+            return index;
+        }
+
+        public void RemoveKey(int index)
+        {
+            m_keys.RemoveAt(index);
+        }
+
+        public float Evaluate(float time)
+        {
+            if (m_keys.Count == 0)
+            {
+                return 0f;
+            }
+            if (time <= m_keys[0].time)
+            {
+                return m_keys[0].value;
+            }
+            for (int i = 1; i < m_keys.Count; i++)
+            {
+                if (time <= m_keys[i].time)
+                {
+                    Keyframe from = m_keys[i - 1];
+                    Keyframe to = m_keys[i];
+                    return from.value + (to.value - from.value) * (time - from.time) / (to.time - from.time);
+                }
+            }
+            return m_keys[m_keys.Count - 1].value;
+        }
+    }
+}

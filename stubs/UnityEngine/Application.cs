@@ -1,0 +1,61 @@
+// Stand-in for the Unity engine (UnityEngine.Application): scene loads (every root object not kept by
+// DontDestroyOnLoad is destroyed; the host builds what the new scene holds), the data folder and OpenURL.
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public static class Application
+    {
+        internal static string s_persistentDataPath = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "GamePersistentData");
+
+        /// <summary>
+        /// Every URL the game asked the device to open, in order.
+        /// </summary>
+        public static readonly List<string> OpenedURLs = new List<string>();
+
+        /// <summary>
+        /// Host hook: called with the scene's name once a scene has loaded, to build its objects.
+        /// </summary>
+        public static System.Action<string> SceneBuilder;
+
+        public static string loadedLevelName { get; internal set; }
+
+        public static string persistentDataPath
+        {
+            get
+            {
+                System.IO.Directory.CreateDirectory(s_persistentDataPath);
+                return s_persistentDataPath;
+            }
+        }
+
+        public static void LoadLevel(string name)
+        {
+            foreach (GameObject root in EngineHost.s_roots.ToArray())
+            {
+                if (!root.m_keepOnLoad)
+                {
+                    Object.DestroyImmediate(root);
+                }
+            }
+            loadedLevelName = name;
+            if (SceneBuilder != null)
+            {
+                SceneBuilder(name);
+            }
+        }
+
+        public static AsyncOperation LoadLevelAsync(string levelName)
+        {
+            AsyncOperation operation = new AsyncOperation();
+            operation.m_work = () => LoadLevel(levelName);
+            EngineHost.Schedule(operation);
+            return operation;
+        }
+
+        public static void OpenURL(string url)
+        {
+            OpenedURLs.Add(url);
+        }
+    }
+}

@@ -1,0 +1,17 @@
+// Stand-in for the Unity engine (UnityEngine.AsyncOperation): a scene load that completes on the next frame.
+using System;
+
+namespace UnityEngine
+{
+    public class AsyncOperation : YieldInstruction
+    {
+        internal Action m_work;
+
+        public bool isDone { get; internal set; }
+
+        public float progress
+        {
+            get { return isDone ? 1f : 0f; }
+        }
+    }
+}
