@@ -55,6 +55,7 @@ public class AudioController : SingletonMonoBehaviour<AudioController>
         AudioController controller = Instance;
         if (controller != null && controller.m_music != null)
         {
+            controller.m_playing.Remove(controller.m_music);
             controller.m_music.Stop();
         }
         AudioObject music = Start(audioID, volume, delay, startTime);

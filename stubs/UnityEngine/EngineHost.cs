@@ -110,6 +110,21 @@ namespace UnityEngine
         }
 
         /// <summary>
+        /// Makes the object a prefab, an asset of the build: out of the scene, it gets no message until
+        /// Instantiate copies it. Components and children added to it afterwards belong to the prefab.
+        /// </summary>
+        public static GameObject MakePrefab(GameObject go)
+        {
+            if (go.activeInHierarchy)
+            {
+                go.SendActivation(false);
+            }
+            s_roots.Remove(go);
+            go.m_asset = true;
+            return go;
+        }
+
+        /// <summary>
         /// The key goes down now: Input.GetKeyDown is true until the end of the next frame.
         /// </summary>
         public static void PressKey(KeyCode key)

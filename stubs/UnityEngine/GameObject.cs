@@ -10,6 +10,7 @@ namespace UnityEngine
         internal readonly List<Component> m_components = new List<Component>();
         internal bool m_activeSelf = true;
         internal bool m_keepOnLoad;
+        internal bool m_asset;
         private readonly Transform m_transform;
 
         public string tag = "Untagged";
@@ -48,7 +49,7 @@ namespace UnityEngine
 
         public bool activeInHierarchy
         {
-            get { return m_activeSelf && !m_destroyed && (m_transform.parent == null || m_transform.parent.gameObject.activeInHierarchy); }
+            get { return m_activeSelf && !m_destroyed && !m_asset && (m_transform.parent == null || m_transform.parent.gameObject.activeInHierarchy); }
         }
 
         public void SetActive(bool value)
