@@ -24,6 +24,11 @@ public class UIButtonColor : MonoBehaviour
         }
     }
 
+    void Awake()
+    {
+        Init();
+    }
+
     protected UIWidget TargetWidget
     {
         get { return (tweenTarget != null ? tweenTarget : gameObject).GetComponent<UIWidget>(); }

@@ -87,6 +87,8 @@ namespace UnityEngine
             s_coroutines.Clear();
             s_resources.Clear();
             s_keysDown.Clear();
+            SetMouse(Vector2.zero, false);
+            SetTouches();
             s_toDestroy.Clear();
             s_operations.Clear();
             PlayerPrefs.DeleteAll();
@@ -130,6 +132,23 @@ namespace UnityEngine
         public static void PressKey(KeyCode key)
         {
             s_keysDown.Add(key);
+        }
+
+        /// <summary>
+        /// The mouse is at that position (pixels from the bottom left), its left button down or up.
+        /// </summary>
+        public static void SetMouse(Vector2 position, bool leftButtonDown)
+        {
+            Input.s_mousePosition = position;
+            Input.s_mouseDown = leftButtonDown;
+        }
+
+        /// <summary>
+        /// These fingers touch the screen now (none: no touch).
+        /// </summary>
+        public static void SetTouches(params Touch[] touches)
+        {
+            Input.s_touches = touches;
         }
 
         public static void SetScreenSize(int width, int height)
