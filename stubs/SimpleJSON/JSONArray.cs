@@ -35,11 +35,6 @@ namespace SimpleJSON
             get { return m_List.Count; }
         }
 
-        public override IEnumerable<JSONNode> Childs
-        {
-            get { return m_List; }
-        }
-
         public override void Add(string aKey, JSONNode aItem)
         {
             m_List.Add(aItem);

@@ -36,17 +36,6 @@ namespace SimpleJSON
             get { return m_Dict.Count; }
         }
 
-        public override IEnumerable<JSONNode> Childs
-        {
-            get
-            {
-                foreach (KeyValuePair<string, JSONNode> pair in m_Dict)
-                {
-                    yield return pair.Value;
-                }
-            }
-        }
-
         public bool Has(string aKey)
         {
             return IndexOf(aKey) >= 0;

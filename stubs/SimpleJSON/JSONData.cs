@@ -1,7 +1,5 @@
 // Replacement for the SimpleJSON plug-in (JSONData): a plain value, kept as text and written as a JSON
 // string (or raw, with DontEscape).
-using System.Globalization;
-
 namespace SimpleJSON
 {
     public class JSONData : JSONNode
@@ -16,16 +14,6 @@ namespace SimpleJSON
         public JSONData(int aData)
         {
             AsInt = aData;
-        }
-
-        public JSONData(float aData)
-        {
-            AsFloat = aData;
-        }
-
-        public JSONData(bool aData)
-        {
-            AsBool = aData;
         }
 
         public override string Value

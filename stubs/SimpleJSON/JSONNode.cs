@@ -1,14 +1,12 @@
 // Replacement for the SimpleJSON plug-in (JSONNode): a JSON value. A missing key reads as a node that
 // equals null and converts to a null string; assigned, it adds itself to its parent. DontEscape (the
 // game's addition) writes the value as raw JSON.
-using System.Collections;
-using System.Collections.Generic;
 using System.Globalization;
 using System.Text;
 
 namespace SimpleJSON
 {
-    public class JSONNode : IEnumerable
+    public class JSONNode
     {
         public bool DontEscape;
 
@@ -35,11 +33,6 @@ namespace SimpleJSON
             get { return 0; }
         }
 
-        public virtual IEnumerable<JSONNode> Childs
-        {
-            get { yield break; }
-        }
-
         public virtual void Add(string aKey, JSONNode aItem)
         {
         }
@@ -59,16 +52,6 @@ namespace SimpleJSON
             set { Value = value.ToString(CultureInfo.InvariantCulture); }
         }
 
-        public virtual float AsFloat
-        {
-            get
-            {
-                float result;
-                return float.TryParse(Value, NumberStyles.Float, CultureInfo.InvariantCulture, out result) ? result : 0f;
-            }
-            set { Value = value.ToString(CultureInfo.InvariantCulture); }
-        }
-
         public virtual bool AsBool
         {
             get
@@ -76,22 +59,6 @@ namespace SimpleJSON
                 bool result;
                 return bool.TryParse(Value, out result) ? result : !string.IsNullOrEmpty(Value);
             }
-            set { Value = value ? "true" : "false"; }
-        }
-
-        public JSONArray AsArray
-        {
-            get { return this as JSONArray; }
-        }
-
-        public JSONClass AsObject
-        {
-            get { return this as JSONClass; }
-        }
-
-        public IEnumerator GetEnumerator()
-        {
-            return Childs.GetEnumerator();
         }
 
         public static JSONNode Parse(string aJSON)

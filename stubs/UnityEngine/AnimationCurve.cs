@@ -22,11 +22,6 @@ namespace UnityEngine
             set { m_keys = new List<Keyframe>(value); }
         }
 
-        public int length
-        {
-            get { return m_keys.Count; }
-        }
-
         public int AddKey(float time, float value)
         {
             int index = 0;

@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine (UnityEngine.Application): scene loads (every root object not kept by
-// DontDestroyOnLoad is destroyed; the host builds what the new scene holds), the data folder and OpenURL.
+// DontDestroyOnLoad is destroyed; the host builds what the new scene holds), the data folder and OpenURL
+// (the URLs are kept).
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -12,11 +13,6 @@ namespace UnityEngine
         /// Every URL the game asked the device to open, in order.
         /// </summary>
         public static readonly List<string> OpenedURLs = new List<string>();
-
-        /// <summary>
-        /// Host hook: called with the scene's name once a scene has loaded, to build its objects.
-        /// </summary>
-        public static System.Action<string> SceneBuilder;
 
         public static string loadedLevelName { get; internal set; }
 
@@ -39,10 +35,6 @@ namespace UnityEngine
                 }
             }
             loadedLevelName = name;
-            if (SceneBuilder != null)
-            {
-                SceneBuilder(name);
-            }
         }
 
         public static AsyncOperation LoadLevelAsync(string levelName)

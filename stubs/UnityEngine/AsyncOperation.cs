@@ -8,10 +8,5 @@ namespace UnityEngine
         internal Action m_work;
 
         public bool isDone { get; internal set; }
-
-        public float progress
-        {
-            get { return isDone ? 1f : 0f; }
-        }
     }
 }

@@ -266,20 +266,5 @@ namespace UnityEngine
             }
             return null;
         }
-
-        public static GameObject FindWithTag(string tag)
-        {
-            foreach (GameObject root in EngineHost.s_roots.ToArray())
-            {
-                foreach (Transform child in root.transform.AllInHierarchy())
-                {
-                    if (child.gameObject.tag == tag && child.gameObject.activeInHierarchy)
-                    {
-                        return child.gameObject;
-                    }
-                }
-            }
-            return null;
-        }
     }
 }

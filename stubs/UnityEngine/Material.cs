@@ -16,17 +16,5 @@ namespace UnityEngine
         {
             m_properties[name] = texture;
         }
-
-        public Color GetColor(string name)
-        {
-            object value;
-            return m_properties.TryGetValue(name, out value) ? (Color)value : Color.clear;
-        }
-
-        public Texture GetTexture(string name)
-        {
-            object value;
-            return m_properties.TryGetValue(name, out value) ? (Texture)value : null;
-        }
     }
 }

@@ -4,7 +4,7 @@ namespace UnityEngine
 {
     public static class Random
     {
-        private static System.Random s_random = new System.Random();
+        private static readonly System.Random s_random = new System.Random();
 
         public static int Range(int min, int max)
         {
@@ -14,16 +14,6 @@ namespace UnityEngine
         public static float Range(float min, float max)
         {
             return min + (float)s_random.NextDouble() * (max - min);
-        }
-
-        public static float value
-        {
-            get { return (float)s_random.NextDouble(); }
-        }
-
-        public static int seed
-        {
-            set { s_random = new System.Random(value); }
         }
     }
 }

@@ -22,11 +22,8 @@ namespace UnityEngine
 
         public WWW(string url, byte[] postData)
         {
-            this.url = url;
             m_task = url.StartsWith("file://") ? Task.Run(() => ReadFile(url)) : Request(url, postData);
         }
-
-        public string url { get; private set; }
 
         public bool isDone
         {
