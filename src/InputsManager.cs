@@ -6,21 +6,9 @@ using UnityEngine;
 /// </summary>
 public class InputsManager
 {
-    private static InputsManager s_instance;
+    public static readonly InputsManager Instance = new InputsManager();
 
     public InputScreen InputScreen0 = new InputScreen();
-
-    public static InputsManager Instance
-    {
-        get
-        {
-            if (s_instance == null)
-            {
-                s_instance = new InputsManager();
-            }
-            return s_instance;
-        }
-    }
 
     public void Update()
     {

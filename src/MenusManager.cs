@@ -3,21 +3,9 @@
 /// </summary>
 public class MenusManager
 {
-    private static MenusManager s_instance;
+    public static readonly MenusManager Instance = new MenusManager();
 
     public bool IsUsed;
-
-    public static MenusManager Instance
-    {
-        get
-        {
-            if (s_instance == null)
-            {
-                s_instance = new MenusManager();
-            }
-            return s_instance;
-        }
-    }
 
     public void Update()
     {

@@ -1,8 +1,8 @@
 // Host API of the engine stand-in (not the engine's own API): what the player and the editor do. It runs
 // frames (Start, Update, coroutines, end of frame, deferred destroys), empties the world, registers the
 // resources a build would hold and plays a player's device input.
-using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace UnityEngine
 {
@@ -15,6 +15,7 @@ namespace UnityEngine
         internal static readonly HashSet<KeyCode> s_keysDown = new HashSet<KeyCode>();
         private static readonly List<KeyValuePair<Object, float>> s_toDestroy = new List<KeyValuePair<Object, float>>();
         private static readonly List<AsyncOperation> s_operations = new List<AsyncOperation>();
+        private static readonly List<GameObject> s_prefabs = new List<GameObject>();
 
         /// <summary>
         /// Runs one frame of deltaTime seconds.
@@ -74,15 +75,16 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// Empties the world, PlayerPrefs, registered resources, input and time.
+        /// Empties the world, its prefabs, PlayerPrefs, registered resources, input and time.
         /// </summary>
         public static void Reset()
         {
-            foreach (GameObject root in s_roots.ToArray())
+            foreach (GameObject root in s_roots.Concat(s_prefabs).ToArray())
             {
                 Object.DestroyImmediate(root);
             }
             s_roots.Clear();
+            s_prefabs.Clear();
             s_behaviours.Clear();
             s_coroutines.Clear();
             s_resources.Clear();
@@ -122,6 +124,7 @@ namespace UnityEngine
                 go.SendActivation(false);
             }
             s_roots.Remove(go);
+            s_prefabs.Add(go);
             go.m_asset = true;
             return go;
         }

@@ -218,6 +218,7 @@ namespace UnityEngine
             {
                 SendActivation(false);
             }
+            base.OnDestroyed();
             foreach (Transform child in m_transform.Children())
             {
                 child.gameObject.OnDestroyed();
@@ -226,7 +227,6 @@ namespace UnityEngine
             {
                 component.OnDestroyed();
             }
-            base.OnDestroyed();
             if (m_transform.parent != null)
             {
                 m_transform.parent.m_children.Remove(m_transform);
