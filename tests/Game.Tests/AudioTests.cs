@@ -168,11 +168,10 @@ public class AudioTests : EngineTest
         Object.DestroyImmediate(m_controller.gameObject);
         GameObject prefab = EngineHost.MakePrefab(new GameObject("AudioControllerPrefab"));
         prefab.AddComponent<AudioController>();
-        Application.LoadLevel("Splash");
-        GameObject checker = new GameObject("AudioChecker");
-        checker.SetActive(false);
+        GameObject checker = EngineHost.MakePrefab(new GameObject("AudioChecker"));
         checker.AddComponent<AudioChecker>().PrefabAudioController = prefab;
-        checker.SetActive(true);
+        Application.LoadLevel("Splash");
+        Object.Instantiate(checker);
         AudioController created = AudioController.Instance;
 
         Application.LoadLevel("CreationMap");
