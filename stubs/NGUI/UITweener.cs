@@ -14,11 +14,6 @@ public abstract class UITweener : MonoBehaviour
     private bool mStarted;
     private float mStartTime;
 
-    public float tweenFactor
-    {
-        get { return mFactor; }
-    }
-
     void Update()
     {
         float delta = ignoreTimeScale ? Time.unscaledDeltaTime : Time.deltaTime;

@@ -59,11 +59,6 @@ namespace UnityEngine
             return m_gameObject.GetComponentsInChildren<T>();
         }
 
-        public T[] GetComponentsInChildren<T>(bool includeInactive) where T : Component
-        {
-            return m_gameObject.GetComponentsInChildren<T>(includeInactive);
-        }
-
         public void SendMessage(string methodName, object value, SendMessageOptions options)
         {
             m_gameObject.SendMessage(methodName, value, options);

@@ -21,11 +21,6 @@ namespace UnityEngine
 
         internal bool IsDone { get; private set; }
 
-        internal bool WaitsForEndOfFrame
-        {
-            get { return m_waitFor is WaitForEndOfFrame; }
-        }
-
         internal void Stop()
         {
             IsDone = true;

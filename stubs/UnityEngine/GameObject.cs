@@ -157,15 +157,10 @@ namespace UnityEngine
 
         public T[] GetComponentsInChildren<T>() where T : Component
         {
-            return GetComponentsInChildren<T>(false);
-        }
-
-        public T[] GetComponentsInChildren<T>(bool includeInactive) where T : Component
-        {
             List<T> found = new List<T>();
             foreach (Transform child in m_transform.AllInHierarchy())
             {
-                if (!includeInactive && !child.gameObject.activeInHierarchy)
+                if (!child.gameObject.activeInHierarchy)
                 {
                     continue;
                 }
@@ -183,11 +178,6 @@ namespace UnityEngine
         public void SendMessage(string methodName)
         {
             SendMessage(methodName, null, SendMessageOptions.RequireReceiver);
-        }
-
-        public void SendMessage(string methodName, object value)
-        {
-            SendMessage(methodName, value, SendMessageOptions.RequireReceiver);
         }
 
         public void SendMessage(string methodName, object value, SendMessageOptions options)

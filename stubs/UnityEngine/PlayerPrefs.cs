@@ -12,18 +12,9 @@ namespace UnityEngine
             return s_values.ContainsKey(key);
         }
 
-        public static void DeleteKey(string key)
-        {
-            s_values.Remove(key);
-        }
-
         public static void DeleteAll()
         {
             s_values.Clear();
-        }
-
-        public static void Save()
-        {
         }
 
         public static void SetString(string key, string value)
