@@ -1,5 +1,5 @@
 // Stand-in for NGUI's UITweener: moves a value from `from` to `to` over `duration` along animationCurve,
-// in Update, then disables itself. Begin reuses the tween already on the object, curve included.
+// in Update, then disables itself. Begin reuses the tween already on the object and gives it the default curve.
 using UnityEngine;
 
 public abstract class UITweener : MonoBehaviour
@@ -79,6 +79,7 @@ public abstract class UITweener : MonoBehaviour
         comp.mFactor = 0f;
         comp.mDirection = 1f;
         comp.duration = duration;
+        comp.animationCurve = new AnimationCurve(new Keyframe(0f, 0f, 0f, 1f), new Keyframe(1f, 1f, 1f, 0f));
         comp.enabled = true;
         return comp;
     }

@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine (UnityEngine.AnimationCurve): keys sorted by time; Evaluate interpolates
-// linearly between keys and holds the first and last values outside them.
+// between keys along a cubic Hermite segment made from their tangents and holds the first and last values outside them.
 using System;
 using System.Collections.Generic;
 
@@ -58,7 +58,12 @@ namespace UnityEngine
                 {
                     Keyframe from = m_keys[i - 1];
                     Keyframe to = m_keys[i];
-                    return from.value + (to.value - from.value) * (time - from.time) / (to.time - from.time);
+                    float span = to.time - from.time;
+                    float s = (time - from.time) / span;
+                    float s2 = s * s;
+                    float s3 = s2 * s;
+                    return (2f * s3 - 3f * s2 + 1f) * from.value + (s3 - 2f * s2 + s) * from.outTangent * span
+                        + (3f * s2 - 2f * s3) * to.value + (s3 - s2) * to.inTangent * span;
                 }
             }
             return m_keys[m_keys.Count - 1].value;

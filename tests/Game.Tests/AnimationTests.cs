@@ -79,7 +79,7 @@ public class AnimationTests : EngineTest
         EngineHost.Run(0.5f);
 
         Assert.True(m_animations.AnimationRunning(Descriptor("Slide"), "Move"));
-        Assert.Equal(4.7f, m_turret.localPosition.x, 1);
+        Assert.Equal(4.5f, m_turret.localPosition.x, 1);
         Assert.Equal(0.5f, m_turret.localPosition.y, 3);
         Assert.Equal(5f, m_turret.localPosition.z, 3);
         Assert.Equal(1.9f, m_turret.localScale.y, 1);
@@ -108,7 +108,7 @@ public class AnimationTests : EngineTest
         EngineHost.Run(0.4f);
         Assert.Equal(0f, m_tank.transform.localPosition.x, 3);
         EngineHost.Run(0.25f);
-        Assert.InRange(m_tank.transform.localPosition.x, 4f, 6f);
+        Assert.InRange(m_tank.transform.localPosition.x, 3f, 4f);
         EngineHost.Run(0.5f);
 
         Assert.Equal(20f, m_tank.transform.localPosition.x, 3);

@@ -61,6 +61,8 @@ public class GenericToolTests : EngineTest
         Assert.True(bump.transform.localScale.x > 2f);
         EngineHost.Run(0.2f);
         Assert.Equal(Vector3.one * 2f, bump.transform.localScale);
+        GenericTool.TweenFadeOff(bump);
+        Assert.Equal(0.6f, tween.animationCurve.Evaluate(0.6f), 3);
 
         GameObject bumpIn = new GameObject("BumpIn");
         GenericTool.TweenScaleBumpIn(bumpIn, Vector3.one * 2f);
@@ -77,7 +79,7 @@ public class GenericToolTests : EngineTest
         Assert.Equal(Vector3.one * 4f, tweenBounce.to);
         Assert.False(tweenBounce.ignoreTimeScale);
         GenericTool.TweenScaleBump2(bounce, Vector3.one);
-        Assert.Equal(new[] { 0f, 0.25f, 0.46f, 0.7f, 1f }, Times(tweenBounce));
+        Assert.Equal(new[] { 0f, 0.46f, 0.7f, 1f }, Times(tweenBounce));
     }
 
     private static GameObject Root(string name, params System.Type[] components)
