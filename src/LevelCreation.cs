@@ -11,10 +11,16 @@ public class LevelCreation : MonoBehaviour
     public bool DarkMoney;
     public bool RealCreationMapHidden;
     public bool BlockMapModification;
+    public GameObject Ranking;
 
     void Awake()
     {
         Instance = this;
+    }
+
+    public void HideRanking()
+    {
+        Ranking.SetActive(false);
     }
 
     void OnDestroy()

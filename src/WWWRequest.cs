@@ -10,9 +10,14 @@ public class WWWRequest
     public const string ServerSuffix = "";
     public const string QueryString = "q=";
 
-    private const string Key = "YOUR_AES_KEY_PLACEHOLDER";
+    /// <summary>
+    /// The server's address; the example and the tests point it at the server stand-in.
+    /// </summary>
+    public static string ServerUrl = "https://api.game-server.example/json/TactileWars/v1/";
 
-    private const string KEYIV = Key;
+    internal const string Key = "YOUR_AES_KEY_PLACEHOLDER";
+
+    internal const string KEYIV = Key;
     private string m_result = string.Empty;
 
     private WWW m_www;
@@ -38,7 +43,7 @@ public class WWWRequest
         Log(json);
         string data = QueryString + WWW.EscapeURL(EncryptionTool.AES_encrypt(json));
         Log(data);
-        m_www = new WWW("https://api.game-server.example/json/TactileWars/v1/" + methodUrl, Encoding.UTF8.GetBytes(data));
+        m_www = new WWW(ServerUrl + methodUrl, Encoding.UTF8.GetBytes(data));
         NetworkWrapper.Instance.StartCoroutine(WaitForRequest());
     }
 

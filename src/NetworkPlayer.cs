@@ -1,0 +1,37 @@
+using SimpleJSON;
+using UnityEngine;
+
+/// <summary>
+/// A player's profile as the server sends it (GetPlayer).
+/// </summary>
+public class NetworkPlayer
+{
+    public int ID;
+    public string Name;
+    public int ColorID;
+    public Color Color;
+    public int Money;
+    public int HardCurrency;
+    public int Keys;
+    public int InviteRemaining;
+    public int TutorialStep;
+    public int Elo;
+    public string SoldierSkinName;
+    public int CurrentTitle;
+
+    public NetworkPlayer(JSONNode node)
+    {
+        ID = node["id"].AsInt;
+        Name = node["name"];
+        ColorID = node["color"].AsInt;
+        Color = ColorTool.GetColorFromIndex(ColorID);
+        Money = node["money"].AsInt;
+        HardCurrency = node["hard_currency"].AsInt;
+        Keys = node["keys"].AsInt;
+        InviteRemaining = node["invite_remaining"].AsInt;
+        TutorialStep = node["tutorial_step"].AsInt;
+        Elo = node["elo"].AsInt;
+        SoldierSkinName = node["soldier_skin"];
+        CurrentTitle = node["title"].AsInt;
+    }
+}

@@ -1,0 +1,10 @@
+/// <summary>
+/// Scores and rewards of the game.
+/// </summary>
+public class ScoringLevel
+{
+    /// <summary>
+    /// Prisms won and not yet granted.
+    /// </summary>
+    public static int PrismToAdd;
+}

@@ -1,0 +1,27 @@
+/// <summary>
+/// The game's texts: the table of the current language.
+/// </summary>
+public class TranslationBase
+{
+    public static TranslationBase Instance;
+
+    public TranslationTable current;
+
+    public TranslationBase(TranslationTable table)
+    {
+        current = table;
+    }
+
+    public string GetTranslationFor(string key)
+    {
+        return current.GetTranslationFor(key);
+    }
+
+    /// <summary>
+    /// The text for that key, or the key itself while no language is loaded.
+    /// </summary>
+    public static string Translate(string key)
+    {
+        return Instance != null ? Instance.GetTranslationFor(key) : key;
+    }
+}

@@ -1,0 +1,60 @@
+using System;
+using System.Diagnostics;
+using ChartboostSDK;
+using UnityEngine;
+
+/// <summary>
+/// Base of the tests that talk to the game's server: one server stand-in for the run, the game pointed at
+/// it, a NetworkWrapper in the scene and no player, translation, ad or Facebook user left from before.
+/// </summary>
+public abstract class ServerTest : EngineTest
+{
+    protected static readonly GameServer Server = new GameServer();
+
+    protected ServerTest()
+    {
+        WWWRequest.ServerUrl = Server.Url;
+        new GameObject("NetworkWrapper", typeof(NetworkWrapper));
+        GameTools.Player = null;
+        TranslationBase.Instance = null;
+        Analytics.Instance.Events.Clear();
+        Vungle.Reset();
+        Chartboost.Reset();
+        FB.SetUser(null, null);
+    }
+
+    protected static string NewName()
+    {
+        return "P" + Guid.NewGuid().ToString("N").Substring(0, 10);
+    }
+
+    /// <summary>
+    /// Runs frames until the condition holds (the server answers in real time); fails after ten seconds.
+    /// </summary>
+    protected static void RunUntil(Func<bool> condition)
+    {
+        Stopwatch watch = Stopwatch.StartNew();
+        while (!condition())
+        {
+            if (watch.Elapsed.TotalSeconds > 10)
+            {
+                throw new TimeoutException();
+            }
+            EngineHost.Frame(1f / 30f);
+        }
+    }
+
+    /// <summary>
+    /// Creates an account on the server, as the profile screen does, and keeps its login on this device.
+    /// </summary>
+    protected static Account CreateAccount(string name, int color)
+    {
+        NetworkWrapper.Instance.OldCreateAccount(name, color, (state, node) =>
+        {
+            PlayerPrefs.SetString("Login", name);
+            PlayerPrefs.SetString("Hash", node["security_hash"]);
+        });
+        RunUntil(() => PlayerPrefs.HasKey("Hash"));
+        return Server.FindAccount(name);
+    }
+}
