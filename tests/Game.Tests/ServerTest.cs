@@ -49,12 +49,14 @@ public abstract class ServerTest : EngineTest
     /// </summary>
     protected static Account CreateAccount(string name, int color)
     {
+        bool created = false;
         NetworkWrapper.Instance.OldCreateAccount(name, color, (state, node) =>
         {
             PlayerPrefs.SetString("Login", name);
             PlayerPrefs.SetString("Hash", node["security_hash"]);
+            created = true;
         });
-        RunUntil(() => PlayerPrefs.HasKey("Hash"));
+        RunUntil(() => created);
         return Server.FindAccount(name);
     }
 }
