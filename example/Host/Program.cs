@@ -16,6 +16,7 @@ public static class Program
         using (GameServer server = new GameServer())
         {
             WWWRequest.ServerUrl = server.Url;
+            TWGooglePlayGamesSuccess.Initialize();
             BuildScreen();
             Type("Bad name");
             Console.WriteLine("Typed \"Bad name\": button enabled = " + s_create.GetComponent<UIButton>().isEnabled);
@@ -44,7 +45,7 @@ public static class Program
 
     private static void BuildScreen()
     {
-        new GameObject("NetworkWrapper", typeof(NetworkWrapper));
+        new GameObject("NetworkWrapper", typeof(NetworkWrapper), typeof(SuccesManager));
         new GameObject("AdManager", typeof(AdManager)).GetComponent<AdManager>().InitializeAdProviders();
         s_pseudo = new GameObject("newLabelPseudo").AddComponent<UILabel>();
         s_error = new GameObject("Listener", typeof(UILabel), typeof(NewProfileErrorLabel)).GetComponent<UILabel>();

@@ -9,6 +9,7 @@ using System.Net;
 using System.Net.Sockets;
 using System.Text;
 using System.Threading.Tasks;
+using GooglePlayGames;
 using SimpleJSON;
 
 public class GameServer : IDisposable
@@ -95,6 +96,10 @@ public class GameServer : IDisposable
         if (method == "GetFacebookLinkedAccount")
         {
             return Linked(m_accounts.FirstOrDefault(a => a.FacebookId != null && a.FacebookId == FB.UserIdOf(request["token"])));
+        }
+        if (method == "GetGPGLinkedAccount")
+        {
+            return Linked(m_accounts.FirstOrDefault(a => a.GooglePlayGamesId != null && a.GooglePlayGamesId == PlayGamesPlatform.UserIdOf(request["token"])));
         }
         Account account = FindAccount(request["login"]);
         if (account == null || account.Hash != (string)request["hash"])

@@ -71,7 +71,8 @@ namespace UnityEngine
 
         private void ReadFile(string fileUrl)
         {
-            string path = new Uri(fileUrl).LocalPath;
+            // As the engine does, whatever follows "file://" is the path, extra slashes included.
+            string path = Uri.UnescapeDataString(fileUrl.Substring("file://".Length));
             try
             {
                 m_bytes = System.IO.File.ReadAllBytes(path);

@@ -38,11 +38,7 @@ public class FacebookTests : ServerTest
         Assert.Equal(name + " is yours.\nPlay as " + name + "?", restore.Message.text);
         restore.OnYes();
 
-        Assert.Equal(name, PlayerPrefs.GetString("Login"));
-        Assert.Equal(account.Hash, PlayerPrefs.GetString("Hash"));
-        Assert.Equal(ColorTool.GetColorFromIndex(4), GameTools.PlayerColor);
-        Assert.Equal("Splash", Application.loadedLevelName);
-        Assert.True(NetworkWrapper.Instance == null);
+        AssertRestarted(account);
     }
 
     [Fact]

@@ -2,6 +2,7 @@ using System;
 using System.Diagnostics;
 using ChartboostSDK;
 using UnityEngine;
+using Xunit;
 
 /// <summary>
 /// Base of the tests that talk to the game's server: one server stand-in for the run, the game pointed at
@@ -58,5 +59,18 @@ public abstract class ServerTest : EngineTest
         });
         RunUntil(() => created);
         return Server.FindAccount(name);
+    }
+
+    /// <summary>
+    /// The device took that account (login, hash and colour) and the game restarts from Splash without the
+    /// old NetworkWrapper.
+    /// </summary>
+    protected static void AssertRestarted(Account account)
+    {
+        Assert.Equal(account.Name, PlayerPrefs.GetString("Login"));
+        Assert.Equal(account.Hash, PlayerPrefs.GetString("Hash"));
+        Assert.Equal(ColorTool.GetColorFromIndex(account.Profile["color"].AsInt), GameTools.PlayerColor);
+        Assert.Equal("Splash", Application.loadedLevelName);
+        Assert.True(NetworkWrapper.Instance == null);
     }
 }
