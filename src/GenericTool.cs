@@ -95,7 +95,7 @@ public static class GenericTool
     #endregion
 
     // Function qui permet de faire un .parent mais en preservant le scale intialiser par le prefab
-    public static void SetParentNGUI(GameObject child, GameObject parent)
+    public static void SetParentNGUI(this GameObject child, GameObject parent)
     {
         Vector3 scaleInit = child.transform.localScale;
         child.transform.parent = parent.transform;

@@ -3,6 +3,10 @@
 /// </summary>
 public class LevelAttack
 {
+    /// <summary>
+    /// The defender being attacked.
+    /// </summary>
+    public static NetworkPlayer PlayerToAttack;
     public static int CurrentMapToAttackSelected;
     public static MapDescription OpponentMapDescription = new MapDescription();
 }

@@ -221,7 +221,7 @@ public class LifeGauge : MonoBehaviour
             {
                 continue;
             }
-            if (squad.FirstUnit is Boss)
+            if (squad.FirstUnit is BossGeneric)
             {
                 // Bosses take a fixed 1000 damage instead of being removed outright.
                 squad.FirstUnit.Hit(1000);

@@ -7,4 +7,9 @@ public class ScoringLevel
     /// Prisms won and not yet granted.
     /// </summary>
     public static int PrismToAdd;
+
+    /// <summary>
+    /// The player's soldiers still alive in the battle.
+    /// </summary>
+    public static int LocalCurrentSolidier;
 }

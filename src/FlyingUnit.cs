@@ -1,0 +1,6 @@
+/// <summary>
+/// A unit in the air; ground targeting skips it.
+/// </summary>
+public class FlyingUnit : Unit
+{
+}
