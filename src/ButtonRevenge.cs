@@ -43,7 +43,7 @@ public class ButtonRevenge : MonoBehaviour
 
 	void PlayerReceived(HttpServiceJSONCall.ConnectionState state, JSONNode result)
 	{
-		if (state.Status == HttpServiceJSONCall.eStatus.eStatus_Ok)
+		if (state.Status == HttpServiceJSONCall.ConnectionStateStatus.Success)
 		{
 			m_player = new NetworkPlayer(result);
 		}

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -5,7 +6,19 @@ using UnityEngine;
 /// </summary>
 public class LevelCreation : MonoBehaviour
 {
+    public enum LevelCreationState
+    {
+        Normal,
+        ChooseTerritory,
+        ValidateTerritory,
+        ChooseExtension,
+        Animation
+    }
+
     public static LevelCreation Instance;
+
+    public LevelCreationState State;
+    public Inventory Inventory = new Inventory();
 
     public UIWidget BackgroundGrey;
     public bool DarkMoney;
@@ -16,6 +29,53 @@ public class LevelCreation : MonoBehaviour
     void Awake()
     {
         Instance = this;
+        EventsManager.Instance.AddListener("TileMacro_Clicked", OnTileClicked);
+    }
+
+    /// <summary>
+    /// The player confirmed a locked tile's unlock.
+    /// </summary>
+    private void OnTileClicked(Component tile)
+    {
+        ((TileMacro)tile).Unlock();
+    }
+
+    /// <summary>
+    /// An item dragged from the menu was dropped: the costs and counts change.
+    /// </summary>
+    public void EndDragging()
+    {
+        ForceUpdateCost();
+        UpdateInventoryCount(null);
+    }
+
+    public void ForceUpdateCost()
+    {
+        foreach (AreaBehavior area in MacroLevelCommon.Instance.Areas)
+        {
+            area.UpdateCost();
+        }
+    }
+
+    /// <summary>
+    /// Shows the inventory's counts in the menu, newItems marked as new.
+    /// </summary>
+    public void UpdateInventoryCount(Dictionary<ItemInfos, int> newItems)
+    {
+        LevelCreation_Menu.Instance.UpdateInventoryCount(Inventory, newItems);
+    }
+
+    /// <summary>
+    /// While the front menu shows, the map cannot be changed.
+    /// </summary>
+    public void OnShowFrontMenu()
+    {
+        BlockMapModification = true;
+    }
+
+    public void OnHideFrontMenu()
+    {
+        BlockMapModification = false;
     }
 
     public void HideRanking()
@@ -25,6 +85,7 @@ public class LevelCreation : MonoBehaviour
 
     void OnDestroy()
     {
+        EventsManager.Instance.RemoveListener("TileMacro_Clicked", OnTileClicked);
         if (Instance == this)
         {
             Instance = null;

@@ -335,7 +335,7 @@ public class LevelCreation_Menu : MonoBehaviour
 
 	private void ReceivePlayer(HttpServiceJSONCall.ConnectionState state, JSONNode result)
 	{
-		if (state.Status == HttpServiceJSONCall.eStatus.eStatus_Ok)
+		if (state.Status == HttpServiceJSONCall.ConnectionStateStatus.Success)
 		{
 			Color newColor = ColorTool.GetColorFromIndex(result["color"].AsInt);
 			
@@ -343,12 +343,13 @@ public class LevelCreation_Menu : MonoBehaviour
 		}
 		else
 		{
+			Logger.LogError("Can't get player " + m_playerLogin);
 		}
 	}
 
 	private void ReceiveHash(HttpServiceJSONCall.ConnectionState state, JSONNode result)
 	{
-		if (state.Status == HttpServiceJSONCall.eStatus.eStatus_Ok)
+		if (state.Status == HttpServiceJSONCall.ConnectionStateStatus.Success)
 		{
 			PlayerPrefs.SetString("Hash", (string)result["value"]);
 

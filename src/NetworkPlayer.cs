@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using SimpleJSON;
 using UnityEngine;
 
@@ -19,6 +20,11 @@ public class NetworkPlayer
     public string SoldierSkinName;
     public int CurrentTitle;
 
+    /// <summary>
+    /// The players this player took revenge on.
+    /// </summary>
+    public readonly List<int> RevengesDone = new List<int>();
+
     public NetworkPlayer(JSONNode node)
     {
         ID = node["id"].AsInt;
@@ -33,5 +39,10 @@ public class NetworkPlayer
         Elo = node["elo"].AsInt;
         SoldierSkinName = node["soldier_skin"];
         CurrentTitle = node["title"].AsInt;
+    }
+
+    public void AddRevengeDone(int playerId)
+    {
+        RevengesDone.Add(playerId);
     }
 }

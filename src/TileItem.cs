@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// An item placed on a tile. CountValue starts at 1, and TechTreeDisable is not serialized.
+/// An item placed on a tile. CountValue starts at 1, and TechTreeDisable is its item's tech-tree state.
 /// </summary>
 public class TileItem : MonoBehaviour {
     // Begin attributes
@@ -10,9 +10,11 @@ public class TileItem : MonoBehaviour {
     public ItemInfos ItemInfos;
     [HideInInspector]
     public int CountValue = 1;
-    [System.NonSerialized]
-    [HideInInspector]
-    public bool TechTreeDisable;
+    public bool TechTreeDisable
+    {
+        get { return !ItemInfos.TechTreeActivated; }
+        set { ItemInfos.TechTreeActivated = !value; }
+    }
     // End attributes
 
     public void SetItemInfos(ItemInfos itemInfos) {

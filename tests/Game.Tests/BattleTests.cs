@@ -19,13 +19,6 @@ public class BattleTests : ServerTest
         new GameObject("ColoredArea", typeof(UITexture)).transform.parent = Prefab("Feedbacks/ColorWarBonusMercExplosion").transform;
     }
 
-    private static GameObject Prefab(string path, params System.Type[] components)
-    {
-        GameObject prefab = EngineHost.MakePrefab(new GameObject(path, components));
-        EngineHost.RegisterResource(path, prefab);
-        return prefab;
-    }
-
     private static T Hire<T>(T mercenary, int life = 200) where T : Mercenary
     {
         mercenary.GameObject = new GameObject("Mercenary", typeof(MercenaryMonoBehavior));

@@ -24,6 +24,16 @@ public abstract class ServerTest : EngineTest
         FB.SetUser(null, null);
     }
 
+    /// <summary>
+    /// A prefab that Resources.Load finds at that path, as the build holds it.
+    /// </summary>
+    protected static GameObject Prefab(string path, params Type[] components)
+    {
+        GameObject prefab = EngineHost.MakePrefab(new GameObject(path, components));
+        EngineHost.RegisterResource(path, prefab);
+        return prefab;
+    }
+
     protected static string NewName()
     {
         return "P" + Guid.NewGuid().ToString("N").Substring(0, 10);
