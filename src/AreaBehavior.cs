@@ -19,7 +19,7 @@ public class AreaBehavior : MonoBehaviour
 
     public IEnumerable<TileMacro> Tiles
     {
-        get { return GetComponentsInChildren<TileMacro>(); }
+        get { return GetComponentsInChildren<TileMacro>(true); }
     }
 
     /// <summary>
@@ -36,5 +36,26 @@ public class AreaBehavior : MonoBehaviour
     public bool IsCostValid()
     {
         return m_cost <= MaxCost;
+    }
+
+    /// <summary>
+    /// Lays the items on the area's tiles out again.
+    /// </summary>
+    public void CreateTraining()
+    {
+        foreach (TileItem item in Tiles.SelectMany(tile => tile.GetItems()))
+        {
+            item.transform.localPosition = Vector3.zero;
+            item.SetDepth();
+        }
+    }
+
+    /// <summary>
+    /// Shows the area's cost.
+    /// </summary>
+    public void CreateCostSprite()
+    {
+        CostLabel.gameObject.SetActive(true);
+        UpdateCost();
     }
 }

@@ -18,6 +18,11 @@ public class LevelCreation : MonoBehaviour
     public static LevelCreation Instance;
 
     public LevelCreationState State;
+
+    /// <summary>
+    /// Set while the player may claim a new territory.
+    /// </summary>
+    public bool WaitingAreaExtension;
     public Inventory Inventory = new Inventory();
 
     public UIWidget BackgroundGrey;
@@ -63,6 +68,37 @@ public class LevelCreation : MonoBehaviour
     public void UpdateInventoryCount(Dictionary<ItemInfos, int> newItems)
     {
         LevelCreation_Menu.Instance.UpdateInventoryCount(Inventory, newItems);
+    }
+
+    public void ModifyPlayerMoney(int delta, bool animate, bool save)
+    {
+        GameTools.Player.Money += delta;
+    }
+
+    public void ModifyPlayerHardMoney(int delta, bool animate)
+    {
+        GameTools.Player.HardCurrency += delta;
+    }
+
+    /// <summary>
+    /// The player owns that difficulty of the area now: its lock buttons go.
+    /// </summary>
+    public void OnDifficultyUnlocked(AreaBehavior area, TerritoryInfos infos, bool fromServer)
+    {
+        foreach (LockTerritoryButton button in area.GetComponentsInChildren<LockTerritoryButton>())
+        {
+            Destroy(button.gameObject);
+        }
+    }
+
+    /// <summary>
+    /// The wild area gives way to the new one, which bumps in; no other territory can be claimed now.
+    /// </summary>
+    public void TerritoryUnlockedAnimation(WildArea wild, AreaBehavior newArea)
+    {
+        Destroy(wild.gameObject);
+        GenericTool.TweenScaleBump(newArea.gameObject, Vector3.one);
+        WaitingAreaExtension = false;
     }
 
     /// <summary>

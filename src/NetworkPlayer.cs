@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using SimpleJSON;
 using UnityEngine;
 
@@ -25,6 +26,11 @@ public class NetworkPlayer
     /// </summary>
     public readonly List<int> RevengesDone = new List<int>();
 
+    /// <summary>
+    /// The difficulty the player owns in each territory, by area id.
+    /// </summary>
+    public readonly Dictionary<int, int> Territories = new Dictionary<int, int>();
+
     public NetworkPlayer(JSONNode node)
     {
         ID = node["id"].AsInt;
@@ -44,5 +50,23 @@ public class NetworkPlayer
     public void AddRevengeDone(int playerId)
     {
         RevengesDone.Add(playerId);
+    }
+
+    public void UnlockNewTerritory(int areaId, int difficulty)
+    {
+        int owned;
+        Territories.TryGetValue(areaId, out owned);
+        Territories[areaId] = Mathf.Max(owned, difficulty);
+    }
+
+    /// <summary>
+    /// Lowers min to the lowest difficulty among the player's territories, when they have any.
+    /// </summary>
+    public void GetMinTerritoryDifficulty(ref int min)
+    {
+        if (Territories.Count > 0)
+        {
+            min = Territories.Values.Min();
+        }
     }
 }

@@ -104,7 +104,7 @@ public class GameServer : IDisposable
         Account account = FindAccount(request["login"]);
         if (account == null || account.Hash != (string)request["hash"])
         {
-            return Refusal("LOGINUNKNOWN");
+            return method == "FinalizeAccount" ? Refusal("LOGINUNKNOWN") : null;
         }
         switch (method)
         {

@@ -54,9 +54,9 @@ namespace UnityEngine
             return m_gameObject.GetComponentInChildren<T>();
         }
 
-        public T[] GetComponentsInChildren<T>() where T : Component
+        public T[] GetComponentsInChildren<T>(bool includeInactive = false) where T : Component
         {
-            return m_gameObject.GetComponentsInChildren<T>();
+            return m_gameObject.GetComponentsInChildren<T>(includeInactive);
         }
 
         public void SendMessage(string methodName, object value, SendMessageOptions options)

@@ -155,12 +155,12 @@ namespace UnityEngine
             return found.Length > 0 ? found[0] : null;
         }
 
-        public T[] GetComponentsInChildren<T>() where T : Component
+        public T[] GetComponentsInChildren<T>(bool includeInactive = false) where T : Component
         {
             List<T> found = new List<T>();
             foreach (Transform child in m_transform.AllInHierarchy())
             {
-                if (!child.gameObject.activeInHierarchy)
+                if (!includeInactive && !child.gameObject.activeInHierarchy)
                 {
                     continue;
                 }

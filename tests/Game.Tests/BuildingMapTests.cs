@@ -177,4 +177,161 @@ public class BuildingMapTests : ServerTest
         LevelCreation_Menu.Instance.OnTextChanged(name);
         RunUntil(() => GameTools.Player.Color == ColorTool.GetColorFromIndex(6));
     }
+
+    private static void Click(Component button)
+    {
+        button.SendMessage("OnClick", null, SendMessageOptions.DontRequireReceiver);
+    }
+
+    private LockTerritoryButton DifficultyButton(int difficulty, int money, int hardCurrency)
+    {
+        GameObject picker = Child(m_area.gameObject, "Picker");
+        Child(Child(picker, "TerritoryPrice"), "Price", typeof(UILabel));
+        Child(Child(m_area.gameObject, "Decorations"), "Tree", typeof(UISprite));
+        LockTerritoryButton button = Child(picker, "Buy", typeof(Collider), typeof(LockTerritoryButton)).GetComponent<LockTerritoryButton>();
+        button.Area = m_area;
+        button.Info = new TerritoryInfos { Difficulty = difficulty, MoneyCost = money, StrongMoneyCost = hardCurrency };
+        return button;
+    }
+
+    [Fact]
+    public void AWildAreaIsClaimedOnlyWhileAnExtensionIsAwaited()
+    {
+        AreaBehavior prefab = EngineHost.MakePrefab(new GameObject("Area2", typeof(AreaBehavior))).GetComponent<AreaBehavior>();
+        prefab.AreaId = 2;
+        prefab.SubId = 1;
+        MacroLevelCommon.Instance.AreaPrefabs.Add(prefab);
+        TerritoriesManager.Instance = new TerritoriesManager();
+        TerritoriesManager.Instance.Choices.Add(new TerritoryChoice { AreaId = 2, Available = true, Difficulties = { new TerritoryInfos { Difficulty = 2 }, new TerritoryInfos { Difficulty = 1 } } });
+        LockTerritoryButton button = new GameObject("Claim", typeof(Collider), typeof(LockTerritoryButton), typeof(WildArea)).GetComponent<LockTerritoryButton>();
+        button.Wild = button.GetComponent<WildArea>();
+        button.Wild.AreaId = 2;
+        Click(button);
+        Assert.Single(MacroLevelCommon.Instance.Areas);
+
+        m_creation.State = LevelCreation.LevelCreationState.ChooseTerritory;
+        m_creation.WaitingAreaExtension = true;
+        Click(button);
+        Assert.Equal(1, MacroLevelCommon.Instance.Areas[1].SubId);
+        Assert.Equal(LevelCreation.LevelCreationState.ValidateTerritory, m_creation.State);
+        Assert.Contains("TerritoryObtained 2 1", Analytics.Instance.Events);
+    }
+
+    [Fact]
+    public void ADifficultyIsBoughtWithMoneyOrOnTheServerAndAFailedPurchaseUnlocksNothing()
+    {
+        Account account = CreateAccount(NewName(), 0);
+        m_area.AreaId = 1;
+        GameTools.Player.Money = 100;
+        GameTools.Player.HardCurrency = 10;
+        LockTerritoryButton soft = DifficultyButton(2, 30, 0);
+        Click(soft);
+        EngineHost.Frame(0.1f);
+        Assert.Equal(70, GameTools.Player.Money);
+        Assert.Equal(2, GameTools.Player.Territories[1]);
+        Assert.True(soft == null);
+
+        Click(DifficultyButton(3, 0, 4));
+        RunUntil(() => GameTools.Player.HardCurrency == 6);
+        Assert.Equal(new List<int> { 7862 }, account.Items);
+        Assert.Equal(3, GameTools.Player.Territories[1]);
+        PlayerPrefs.SetString("Hash", "forged");
+        LockTerritoryButton failed = DifficultyButton(4, 0, 4);
+        Click(failed);
+        System.Diagnostics.Stopwatch watch = System.Diagnostics.Stopwatch.StartNew();
+        RunUntil(() => watch.ElapsedMilliseconds > 500);
+        Assert.Equal(6, GameTools.Player.HardCurrency);
+        Assert.Equal(3, GameTools.Player.Territories[1]);
+        Assert.False(failed.collider.enabled);
+    }
+
+    [Fact]
+    public void ADifficultyThePlayerCannotPayFlashesItsPriceAndOffersTheShop()
+    {
+        Prefab("Shop/OpenShopCurrencyPack", typeof(OpenShopCurencyPage));
+        new GameObject("DisabledManager", typeof(DisabledManager));
+        new GameObject("Root_Front");
+        GameTools.Player.Money = 5;
+        LockTerritoryButton button = DifficultyButton(2, 10, 0);
+        Click(button);
+        Assert.Equal(Color.red, m_area.transform.Find("Picker/TerritoryPrice/Price").GetComponent<UILabel>().color);
+        Assert.Null(GameObject.Find("OpenShopCurrencyPack"));
+        button.Info = new TerritoryInfos { Difficulty = 3, StrongMoneyCost = 5 };
+        Click(button);
+
+        Assert.True(button.collider.enabled);
+        GameObject.Find("OpenShopCurrencyPack").GetComponent<OpenShopCurencyPage>().OnValidate();
+        Assert.True(GameObject.Find("ShopRoot/Grey").GetComponent<UISprite>().enabled);
+        EngineHost.Run(0.1f);
+        Assert.Null(GameObject.Find("OpenShopCurrencyPack"));
+        Assert.Null(GameObject.Find("Root_Front"));
+    }
+
+    private AreaBehavior Preview(int difficulty, out ShowDifficultySelector selector)
+    {
+        AreaBehavior preview = Child(MacroLevelCommon.Instance.gameObject, "Preview" + difficulty, typeof(AreaBehavior)).GetComponent<AreaBehavior>();
+        preview.AreaId = 1;
+        preview.SubId = difficulty;
+        preview.CostLabel = Child(preview.gameObject, "Cost", typeof(UILabel)).GetComponent<UILabel>();
+        GameObject buttons = Child(preview.gameObject, "Buttons");
+        selector = Child(buttons, "Show", typeof(Collider), typeof(ShowDifficultySelector)).GetComponent<ShowDifficultySelector>();
+        selector.Picker = Child(buttons, "Picker");
+        ShowDifficultySelector.LabelTitle = new GameObject("Title");
+        GameObject title = Child(ShowDifficultySelector.LabelTitle, "Text", typeof(UILabel), typeof(TweenPosition));
+        Child(title, "Line1", typeof(UILabel));
+        Child(title, "Line2", typeof(UILabel));
+        ShowDifficultySelector.CurrentArea = m_area;
+        ShowDifficultySelector.CurrentDifficulty = 1;
+        m_area.SubId = 1;
+        m_area.AreaId = 1;
+        m_area.gameObject.SetActive(false);
+        TerritoryDifficultySelector.CurrentEditedArea = new Dictionary<int, AreaBehavior> { { 1, m_area }, { difficulty, preview } };
+        new GameObject("CameraUpdater", typeof(CreationCameraUpdater));
+        new GameObject("DisabledManager", typeof(DisabledManager));
+        new GameObject("ButtonAttack");
+        Child(new GameObject("FrontUI"), "Money").SetActive(false);
+        return preview;
+    }
+
+    [Fact]
+    public void AValidatedDifficultyReplacesTheAreaAndSavesTheMap()
+    {
+        NetworkWrapper.Instance.gameObject.AddComponent<SuccesManager>();
+        Tile(0, false, 0f);
+        Drag(m_cannon, 512f);
+        Release();
+        ShowDifficultySelector selector;
+        AreaBehavior chosen = Preview(2, out selector);
+        ValidateDifficulty validate = Child(chosen.transform.Find("Buttons").gameObject, "Validate", typeof(Collider), typeof(ValidateDifficulty)).GetComponent<ValidateDifficulty>();
+        validate.DifficultySelector = selector;
+        Click(validate);
+        EngineHost.Run(1f);
+
+        Assert.Same(chosen, MacroLevelCommon.Instance.Areas[0]);
+        Assert.Equal(0, m_cannon.CurrentCount);
+        Assert.Contains("TerritoryLevelUp 1 1 2", Analytics.Instance.Events);
+        Assert.Equal("[{\"area\":\"1\",\"difficulty\":\"2\"}]", PlayerPrefs.GetString("Level"));
+        Assert.False(selector.Picker.activeSelf);
+        Assert.True(GameObject.Find("FrontUI/Money").activeSelf);
+        Assert.Equal(1.4f, CreationCameraUpdater.Instance.Zoom, 1);
+    }
+
+    [Fact]
+    public void ACancelledDifficultyBringsTheAreaBackWithoutSaving()
+    {
+        TerritoriesManager.Instance = new TerritoriesManager();
+        TerritoriesManager.Instance.Choices.Add(new TerritoryChoice { AreaId = 1, Difficulties = { new TerritoryInfos { Difficulty = 1 } } });
+        ShowDifficultySelector selector;
+        AreaBehavior preview = Preview(3, out selector);
+        CancelDifficulty cancel = Child(preview.transform.Find("Buttons").gameObject, "Cancel", typeof(Collider), typeof(CancelDifficulty)).GetComponent<CancelDifficulty>();
+        cancel.DifficultySelector = selector;
+        Click(cancel);
+        EngineHost.Run(1f);
+
+        Assert.True(m_area.gameObject.activeSelf);
+        Assert.True(preview == null);
+        Assert.True(ShowDifficultySelector.LabelTitle == null);
+        Assert.Equal(LevelCreation.LevelCreationState.Normal, m_creation.State);
+        Assert.False(PlayerPrefs.HasKey("Level"));
+    }
 }
