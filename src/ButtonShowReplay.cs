@@ -56,7 +56,7 @@ public class ButtonShowReplay : MonoBehaviour
         }
         
         Analytics.Instance.StartLoadingScreen(Analytics.LoadingScreenType.CreationToDebrief);
-		SceneManager.ForcedAwake = true;
+		ScenesManager.ForcedAwake = true;
 
 		LoadingScreen.LoadLevel("LevelAttack");
 	}

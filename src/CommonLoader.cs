@@ -28,6 +28,11 @@ public class CommonLoader : MonoBehaviour
 
     public static CommonLoader Instance;
 
+    /// <summary>
+    /// The items of the level to load, on each of its slots.
+    /// </summary>
+    public static SpecialItem[] ItemsSet;
+
     public int DifficultyIndex;
 
     void Awake()

@@ -17,6 +17,11 @@ public class LevelCreation : MonoBehaviour
 
     public static LevelCreation Instance;
 
+    /// <summary>
+    /// Keys gained and not yet shown on the key counter.
+    /// </summary>
+    public static int KeysToAdd;
+
     public LevelCreationState State;
 
     /// <summary>
@@ -30,6 +35,7 @@ public class LevelCreation : MonoBehaviour
     public bool RealCreationMapHidden;
     public bool BlockMapModification;
     public GameObject Ranking;
+    public UILabel KeysLabel;
 
     void Awake()
     {
@@ -68,6 +74,23 @@ public class LevelCreation : MonoBehaviour
     public void UpdateInventoryCount(Dictionary<ItemInfos, int> newItems)
     {
         LevelCreation_Menu.Instance.UpdateInventoryCount(Inventory, newItems);
+    }
+
+    /// <summary>
+    /// The key counter shows the player's keys, which already hold the keys to add.
+    /// </summary>
+    public void UpdateKeys()
+    {
+        KeysLabel.text = GameTools.Player.Keys.ToString();
+        KeysToAdd = 0;
+    }
+
+    /// <summary>
+    /// Leaving the map: the rewards still to show are shown at once.
+    /// </summary>
+    public void SkipPlayerRewardCollection()
+    {
+        UpdateKeys();
     }
 
     public void ModifyPlayerMoney(int delta, bool animate, bool save)

@@ -47,6 +47,7 @@ public class LoadMicroLevel : MonoBehaviour
                 {
                     itemsSet[i] = specialItem;
                 }
+                CommonLoader.ItemsSet = itemsSet;
             }
 
 			if (UseVSScreen == true)

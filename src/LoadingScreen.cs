@@ -1,5 +1,3 @@
-using UnityEngine;
-
 /// <summary>
 /// Loads a scene behind the loading screen.
 /// </summary>
@@ -7,6 +5,6 @@ public static class LoadingScreen
 {
     public static void LoadLevel(string scene)
     {
-        Application.LoadLevel(scene);
+        ScenesManager.LoadLevel(scene);
     }
 }

@@ -31,6 +31,13 @@ public class NetworkPlayer
     /// </summary>
     public readonly Dictionary<int, int> Territories = new Dictionary<int, int>();
 
+    /// <summary>
+    /// The collection items the player owns, the medals they pinned, and their hidden cosmetics.
+    /// </summary>
+    public readonly List<int> Items;
+    public readonly List<int> Medals;
+    public readonly List<string> HiddenItems;
+
     public NetworkPlayer(JSONNode node)
     {
         ID = node["id"].AsInt;
@@ -45,6 +52,32 @@ public class NetworkPlayer
         Elo = node["elo"].AsInt;
         SoldierSkinName = node["soldier_skin"];
         CurrentTitle = node["title"].AsInt;
+        Items = Read(node["items"]).Select(item => item.AsInt).ToList();
+        Medals = Read(node["medals"]).Select(item => item.AsInt).ToList();
+        HiddenItems = Read(node["hidden_items"]).Select(item => item.Value).ToList();
+    }
+
+    private static IEnumerable<JSONNode> Read(JSONNode array)
+    {
+        for (int i = 0; i < array.Count; i++)
+        {
+            yield return array[i];
+        }
+    }
+
+    public List<int> GetAllMedals()
+    {
+        return Medals;
+    }
+
+    public bool HasHiddenItem(string item)
+    {
+        return HiddenItems.Contains(item);
+    }
+
+    public void DepinMedal(int medal)
+    {
+        Medals.Remove(medal);
     }
 
     public void AddRevengeDone(int playerId)

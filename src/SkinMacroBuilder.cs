@@ -7,4 +7,9 @@ public class SkinMacroBuilder
     /// The opponent's soldier skin.
     /// </summary>
     public static string SoldierSkin;
+
+    /// <summary>
+    /// The sides are swapped, as in a replay.
+    /// </summary>
+    public static bool Reversed;
 }

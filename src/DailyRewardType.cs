@@ -1,0 +1,10 @@
+/// <summary>
+/// The kind of a daily quest's reward.
+/// </summary>
+public enum DailyRewardType
+{
+    XP,
+    SOFT,
+    HARD,
+    CARD
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// Where a quest stands: under way, its reward ready, or claimed.
+/// </summary>
+public enum SuccesState
+{
+    Locked,
+    Unlocked,
+    Completed
+}
