@@ -8,7 +8,7 @@ using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
-using System.Threading.Tasks;
+using System.Threading;
 using GooglePlayGames;
 using SimpleJSON;
 
@@ -29,7 +29,7 @@ public class GameServer : IDisposable
         Url = "http://127.0.0.1:" + port + "/";
         m_listener.Prefixes.Add(Url);
         m_listener.Start();
-        Task.Run(Listen);
+        new Thread(Listen) { IsBackground = true }.Start();
     }
 
     public string Url { get; private set; }

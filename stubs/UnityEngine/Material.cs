@@ -12,6 +12,11 @@ namespace UnityEngine
             m_properties[name] = color;
         }
 
+        public Color GetColor(string name)
+        {
+            return (Color)m_properties[name];
+        }
+
         public void SetTexture(string name, Texture texture)
         {
             m_properties[name] = texture;

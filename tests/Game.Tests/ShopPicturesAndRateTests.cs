@@ -68,13 +68,12 @@ public class ShopPicturesAndRateTests : ServerTest
             Assert.Equal(string.Empty, log.ToString());
             ImageCache.ServerVersion = 2;
             again.PreLoadTexture("tank", new Booster());
-            Wait(300);
+            RunUntil(() => log.ToString().Contains("Error Preloading picture tank"));
         }
         finally
         {
             ImageCache.ServerVersion = 1;
             Console.SetError(console);
         }
-        Assert.Contains("Error Preloading picture tank", log.ToString());
     }
 }
