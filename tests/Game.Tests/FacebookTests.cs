@@ -23,9 +23,10 @@ public class FacebookTests : ServerTest
 
         Assert.Equal(new[] { "friend1", "friend2" }, social.Friends.Select(f => f.Id));
         Assert.Contains("FacebookConnect", Analytics.Instance.Events);
+        // The failed lookup is sent once more, and its answer offers the link again.
+        RunUntil(() => EngineHost.s_roots.Count(root => root.name == "Popup") == 2);
         NextPopup().OnYes();
         RunUntil(() => account.FacebookId == "fb-" + name);
-        // The failed lookup was sent once more, and its answer offers the link again.
         NextPopup().OnNo();
 
         PlayerPrefs.DeleteAll();
