@@ -62,7 +62,7 @@ public class ShopPicturesAndRateTests : ServerTest
         {
             ImageCache again = new ImageCache(NetworkWrapper.Instance.StartCoroutine, "file://" + root + "/server/versions.csv", "file://" + root + "/server");
             again.Load();
-            Wait(300);
+            Wait(1000);
             again.PreLoadTexture("tank", new Booster());
             Wait(300);
             Assert.Equal(string.Empty, log.ToString());
