@@ -149,7 +149,7 @@ public class BattleScreensTests : ServerTest
         Assert.True(scene.TransitionHexaParent.activeSelf);
         Assert.Equal(Vector3.zero, fake.transform.localScale);
         Assert.Equal(Vector3.one, scene.ContainerColorWar.transform.localScale);
-        Assert.Equal("StopLoadingScreen CreationToColorMap", Analytics.Instance.Events.Last().Substring(0, 36));
+        Assert.StartsWith("StopLoadingScreen CreationToColorMap ", Analytics.Instance.Events.Last());
     }
 
     [Fact]

@@ -238,8 +238,7 @@ public class BuildingMapTests : ServerTest
         PlayerPrefs.SetString("Hash", "forged");
         LockTerritoryButton failed = DifficultyButton(4, 0, 4);
         Click(failed);
-        System.Diagnostics.Stopwatch watch = System.Diagnostics.Stopwatch.StartNew();
-        RunUntil(() => watch.ElapsedMilliseconds > 500);
+        Wait(500);
         Assert.Equal(6, GameTools.Player.HardCurrency);
         Assert.Equal(3, GameTools.Player.Territories[1]);
         Assert.False(failed.collider.enabled);

@@ -56,6 +56,15 @@ public abstract class ServerTest : EngineTest
     }
 
     /// <summary>
+    /// Runs frames for that many milliseconds of real time, as the server's and the files' answers take.
+    /// </summary>
+    protected static void Wait(int milliseconds)
+    {
+        Stopwatch watch = Stopwatch.StartNew();
+        RunUntil(() => watch.ElapsedMilliseconds > milliseconds);
+    }
+
+    /// <summary>
     /// Creates an account on the server, as the profile screen does, and keeps its login on this device.
     /// </summary>
     protected static Account CreateAccount(string name, int color)

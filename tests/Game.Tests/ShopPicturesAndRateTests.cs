@@ -1,5 +1,4 @@
 using System;
-using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using SimpleJSON;
@@ -19,12 +18,6 @@ public class ShopPicturesAndRateTests : ServerTest
             Assert.Equal(answer.Result, PlayerPrefs.GetString(RateUtils.RateResult));
         }
         Assert.StartsWith("market://details", Application.OpenedURLs.Last());
-    }
-
-    private static void Wait(int milliseconds)
-    {
-        Stopwatch watch = Stopwatch.StartNew();
-        RunUntil(() => watch.ElapsedMilliseconds > milliseconds);
     }
 
     [Fact]
