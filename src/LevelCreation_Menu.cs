@@ -343,7 +343,6 @@ public class LevelCreation_Menu : MonoBehaviour
 		}
 		else
 		{
-			Logger.LogError("Can't get player " + m_playerLogin);
 		}
 	}
 

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// An item placed on a tile. CountValue starts at 1, and TechTreeDisable is its item's tech-tree state.
+/// An item placed on a tile. CountValue starts at 1, and TechTreeDisable is not serialized.
 /// </summary>
 public class TileItem : MonoBehaviour {
     // Begin attributes
@@ -10,11 +10,9 @@ public class TileItem : MonoBehaviour {
     public ItemInfos ItemInfos;
     [HideInInspector]
     public int CountValue = 1;
-    public bool TechTreeDisable
-    {
-        get { return !ItemInfos.TechTreeActivated; }
-        set { ItemInfos.TechTreeActivated = !value; }
-    }
+    [System.NonSerialized]
+    [HideInInspector]
+    public bool TechTreeDisable;
     // End attributes
 
     public void SetItemInfos(ItemInfos itemInfos) {

@@ -118,15 +118,5 @@ namespace SimpleJSON
         {
             return !(a == b);
         }
-
-        public override bool Equals(object obj)
-        {
-            return ReferenceEquals(this, obj);
-        }
-
-        public override int GetHashCode()
-        {
-            return base.GetHashCode();
-        }
     }
 }

@@ -107,11 +107,6 @@ namespace UnityEngine
             return !(x == y);
         }
 
-        public static implicit operator bool(Object obj)
-        {
-            return IsAlive(obj);
-        }
-
         public override bool Equals(object other)
         {
             return ReferenceEquals(this, other);
