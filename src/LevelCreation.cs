@@ -96,6 +96,10 @@ public class LevelCreation : MonoBehaviour
     public void ModifyPlayerMoney(int delta, bool animate, bool save)
     {
         GameTools.Player.Money += delta;
+        if (save)
+        {
+            NetworkWrapper.Instance.UpdatePlayerMoney(delta);
+        }
     }
 
     public void ModifyPlayerHardMoney(int delta, bool animate)

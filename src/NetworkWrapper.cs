@@ -6,8 +6,8 @@ using UnityEngine;
 
 /// <summary>
 /// The game's calls to its server. Each call is one WWWRequest; its answer reaches the callback with the
-/// call's state, and a failed call is sent once more unless the callback set CancelRetry. It survives scene
-/// loads and hosts the coroutines of code that has no behaviour of its own.
+/// call's state, and a call that got no HTTP answer (StatusCode 0) is sent once more unless the callback set
+/// CancelRetry. It survives scene loads and hosts the coroutines of code that has no behaviour of its own.
 /// </summary>
 public class NetworkWrapper : MonoBehaviour
 {
@@ -109,7 +109,7 @@ public class NetworkWrapper : MonoBehaviour
             {
                 callback(state, node);
             }
-            if (error && retry && !state.CancelRetry)
+            if (error && retry && state.StatusCode == 0 && !state.CancelRetry)
             {
                 Send(method, callback, false, parameters);
             }

@@ -1,9 +1,9 @@
 /// <summary>
-/// The game's texts: the table of the current language.
+/// The game's texts: the table of the current language, empty until texts are put in.
 /// </summary>
 public class TranslationBase
 {
-    public static TranslationBase Instance;
+    public static TranslationBase Instance = new TranslationBase(new TranslationTable());
 
     public TranslationTable current;
 

@@ -47,6 +47,7 @@ public static class Program
     {
         new GameObject("NetworkWrapper", typeof(NetworkWrapper), typeof(SuccesManager));
         new GameObject("AdManager", typeof(AdManager)).GetComponent<AdManager>().InitializeAdProviders();
+        ChartboostSDK.Chartboost.Started(true);
         s_pseudo = new GameObject("newLabelPseudo").AddComponent<UILabel>();
         s_error = new GameObject("Listener", typeof(UILabel), typeof(NewProfileErrorLabel)).GetComponent<UILabel>();
         s_video = new GameObject("VideoPanel");

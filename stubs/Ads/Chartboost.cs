@@ -1,6 +1,7 @@
 // Stand-in for the Chartboost SDK (an ad service): no rewarded video until the host's or a test's own
 // MakeRewardedVideoAvailable call; showRewardedVideo then plays one to its end and raises its events in
-// order. Nothing is fetched, so the cache calls have nothing to do.
+// order. The SDK starts when the host's own Started call says so; a rewarded-video cache then answers whether
+// one is available. Interstitials are never cached.
 using System;
 
 namespace ChartboostSDK
@@ -29,6 +30,17 @@ namespace ChartboostSDK
         }
 
         /// <summary>
+        /// Host API: the SDK has started, or failed to, and says so as the real one does by itself.
+        /// </summary>
+        public static void Started(bool succeeded)
+        {
+            if (didInitialize != null)
+            {
+                didInitialize(succeeded);
+            }
+        }
+
+        /// <summary>
         /// Host API: no video and no listener, as when the program starts.
         /// </summary>
         public static void Reset()
@@ -51,6 +63,14 @@ namespace ChartboostSDK
 
         public static void cacheRewardedVideo(CBLocation location)
         {
+            if (s_rewardedVideos > 0)
+            {
+                Raise(didCacheRewardedVideo, location);
+            }
+            else if (didFailToLoadRewardedVideo != null)
+            {
+                didFailToLoadRewardedVideo(location, CBImpressionError.NoAdFound);
+            }
         }
 
         public static bool hasRewardedVideo(CBLocation location)

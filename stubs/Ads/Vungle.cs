@@ -1,11 +1,12 @@
 // Stand-in for the Vungle SDK (an ad service): no ad until the host's or a test's own MakeAdAvailable call;
-// playAd then plays one to its end and raises its events in order.
+// playAd then plays one, watched for as long as that call said, and raises its events in order.
 using System;
+using System.Collections.Generic;
 
 public static class Vungle
 {
     private const double AdLength = 30.0;
-    private static int s_adsAvailable;
+    private static readonly Queue<double> s_adsAvailable = new Queue<double>();
 
     public static event Action onAdStartedEvent;
     public static event Action onAdEndedEvent;
@@ -13,11 +14,11 @@ public static class Vungle
     public static event Action<string> onLogEvent;
 
     /// <summary>
-    /// Host API: one more ad can be played.
+    /// Host API: one more ad can be played; the viewer watches that many of its seconds (all of them by default).
     /// </summary>
-    public static void MakeAdAvailable()
+    public static void MakeAdAvailable(double watchedSeconds = AdLength)
     {
-        s_adsAvailable++;
+        s_adsAvailable.Enqueue(watchedSeconds);
     }
 
     /// <summary>
@@ -25,7 +26,7 @@ public static class Vungle
     /// </summary>
     public static void Reset()
     {
-        s_adsAvailable = 0;
+        s_adsAvailable.Clear();
         onAdStartedEvent = null;
         onAdEndedEvent = null;
         onAdViewedEvent = null;
@@ -42,23 +43,23 @@ public static class Vungle
 
     public static bool isAdvertAvailable()
     {
-        return s_adsAvailable > 0;
+        return s_adsAvailable.Count > 0;
     }
 
     public static void playAd(bool incentivized, string user, int orientation = 6)
     {
-        if (s_adsAvailable == 0)
+        if (s_adsAvailable.Count == 0)
         {
             return;
         }
-        s_adsAvailable--;
+        double watched = s_adsAvailable.Dequeue();
         if (onAdStartedEvent != null)
         {
             onAdStartedEvent();
         }
         if (onAdViewedEvent != null)
         {
-            onAdViewedEvent(AdLength, AdLength);
+            onAdViewedEvent(watched, AdLength);
         }
         if (onAdEndedEvent != null)
         {

@@ -9,6 +9,7 @@ public static class FB
     private static string s_userId;
     private static string s_token;
     private static List<string> s_friends = new List<string>();
+    private static bool s_closeNextDialog;
 
     public static bool IsInitialized { get; private set; }
 
@@ -33,6 +34,15 @@ public static class FB
         s_token = accessToken;
         s_friends = friendIds.ToList();
         IsLoggedIn = false;
+        s_closeNextDialog = false;
+    }
+
+    /// <summary>
+    /// Host API: the user closes the next request dialog without sending it.
+    /// </summary>
+    public static void CloseNextDialog()
+    {
+        s_closeNextDialog = true;
     }
 
     /// <summary>
@@ -66,10 +76,16 @@ public static class FB
     }
 
     /// <summary>
-    /// The request dialog: the user sends it to all their friends.
+    /// The request dialog: the user sends it to all their friends, or closes it unsent when told to.
     /// </summary>
     public static void AppRequest(string message, OGActionType actionType, string objectId, string[] to, string data = "", string title = "", FacebookDelegate callback = null)
     {
+        if (s_closeNextDialog)
+        {
+            s_closeNextDialog = false;
+            callback(new FBResult("{\"cancelled\":true}", null));
+            return;
+        }
         callback(new FBResult("{\"request\":\"1\",\"to\":[" + string.Join(",", s_friends.Select(id => "\"" + id + "\"")) + "]}", null));
     }
 }

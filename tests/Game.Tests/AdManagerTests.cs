@@ -1,4 +1,6 @@
+using System;
 using System.Collections.Generic;
+using System.IO;
 using ChartboostSDK;
 using UnityEngine;
 using Xunit;
@@ -24,6 +26,12 @@ public class AdManagerTests : ServerTest
     {
         bool offered = false;
         Chartboost.MakeRewardedVideoAvailable();
+        TextWriter console = Console.Out;
+        StringWriter log = new StringWriter();
+        Console.SetOut(log);
+        Chartboost.Started(true);
+        Console.SetOut(console);
+        Assert.Contains("CB cached video success for Level Complete", log.ToString());
         Assert.False(m_ads.IsAdAvailable());
         m_ads.PrepareAd(() => offered = true);
         EngineHost.Run(3.1f);
@@ -54,5 +62,11 @@ public class AdManagerTests : ServerTest
         EngineHost.Run(0.1f);
 
         Assert.Equal(new[] { "end", "start", "viewed VUNGLE", "end" }, m_events);
+
+        Vungle.MakeAdAvailable(20.0);
+        InitEvents();
+        m_ads.ShowVideoAd();
+        EngineHost.Run(0.1f);
+        Assert.Equal(new[] { "end", "start", "viewed VUNGLE", "end", "start", "end" }, m_events);
     }
 }

@@ -228,6 +228,7 @@ public class BuildingMapTests : ServerTest
         Click(soft);
         EngineHost.Frame(0.1f);
         Assert.Equal(70, GameTools.Player.Money);
+        RunUntil(() => account.Money == -30);
         Assert.Equal(2, GameTools.Player.Territories[1]);
         Assert.True(soft == null);
 

@@ -23,20 +23,17 @@ public class FacebookTests : ServerTest
 
         Assert.Equal(new[] { "friend1", "friend2" }, social.Friends.Select(f => f.Id));
         Assert.Contains("FacebookConnect", Analytics.Instance.Events);
-        // The failed lookup is sent once more, and its answer offers the link again.
-        RunUntil(() => EngineHost.s_roots.Count(root => root.name == "Popup") == 2);
         NextPopup().OnYes();
         RunUntil(() => account.FacebookId == "fb-" + name);
-        NextPopup().OnNo();
+        Wait(300);
+        Assert.Null(GameObject.Find("Popup"));
 
         PlayerPrefs.DeleteAll();
         CreateAccount(NewName(), 0);
-        TranslationBase.Instance = new TranslationBase(new TranslationTable());
-        TranslationBase.Instance.current.Texts["Account_2"] = "{0} is yours.";
-        TranslationBase.Instance.current.Texts["Account_3"] = "Play as {0}?";
         FacebookManager.Login();
+        Assert.Equal(2, social.Friends.Count);
         GenericPopup restore = NextPopup();
-        Assert.Equal(name + " is yours.\nPlay as " + name + "?", restore.Message.text);
+        Assert.Equal("Account_2\nAccount_3", restore.Message.text);
         restore.OnYes();
 
         AssertRestarted(account);
@@ -57,6 +54,9 @@ public class FacebookTests : ServerTest
 
         FB.SetUser("fb-" + name, "token-" + name, "friend1", "friend2");
         FacebookManager.Login();
+        FacebookManager.InviteFriends();
+        Assert.Equal(8, GameTools.Player.InviteRemaining);
+        FB.CloseNextDialog();
         FacebookManager.InviteFriends();
         Assert.Equal(8, GameTools.Player.InviteRemaining);
         RunUntil(() => account.Profile["invite_remaining"].AsInt == 8);

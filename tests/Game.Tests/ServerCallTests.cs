@@ -36,29 +36,32 @@ public class ServerCallTests : ServerTest
     }
 
     [Fact]
-    public void AFailedCallGivesItsStatusCodeAndIsSentOnceMore()
+    public void AFailedCallGivesItsStatusCodeAndOnlyALostOneIsSentOnceMore()
     {
         NetworkWrapper.Instance.GetPlayer(NewName(), Received);
-        RunUntil(() => m_states.Count == 2);
-        EngineHost.Run(0.5f);
+        RunUntil(() => m_states.Count == 1);
+        Wait(500);
+        Assert.Equal(ConnectionStateStatus.Error, m_states[0].Status);
+        Assert.Equal(422, Assert.Single(m_states).StatusCode);
 
-        Assert.Equal(2, m_states.Count);
-        Assert.All(m_states, state => Assert.Equal(ConnectionStateStatus.Error, state.Status));
-        Assert.All(m_states, state => Assert.Equal(422, state.StatusCode));
+        WWWRequest.ServerUrl = "http://127.0.0.1:1/";
+        NetworkWrapper.Instance.GetPlayer(NewName(), Received);
+        RunUntil(() => m_states.Count == 3);
+        Assert.Equal(0, m_states[2].StatusCode);
     }
 
     [Fact]
     public void ACallbackThatCancelsTheRetryGetsOneAnswer()
     {
+        WWWRequest.ServerUrl = "http://127.0.0.1:1/";
         NetworkWrapper.Instance.GetPlayer(NewName(), (state, node) =>
         {
             state.CancelRetry = true;
             Received(state, node);
         });
         RunUntil(() => m_states.Count == 1);
-        EngineHost.Run(0.5f);
+        Wait(500);
 
         Assert.Single(m_states);
-        Assert.Equal(422, m_states[0].StatusCode);
     }
 }

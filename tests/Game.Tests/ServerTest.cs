@@ -17,7 +17,7 @@ public abstract class ServerTest : EngineTest
         WWWRequest.ServerUrl = Server.Url;
         new GameObject("NetworkWrapper", typeof(NetworkWrapper));
         GameTools.Player = null;
-        TranslationBase.Instance = null;
+        TranslationBase.Instance.current.Texts.Clear();
         Analytics.Instance.Events.Clear();
         Vungle.Reset();
         Chartboost.Reset();
