@@ -17,9 +17,12 @@ public static class ColorTool
         new Color(0.94f, 0.4f, 0.7f, 1f)
     };
 
+    /// <summary>
+    /// An index past the last colour wraps round to the first.
+    /// </summary>
     public static Color GetColorFromIndex(int index)
     {
-        return s_colors[index];
+        return s_colors[index % s_colors.Length];
     }
 
     /// <summary>

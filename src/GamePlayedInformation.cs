@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
+using System.Linq;
 using SimpleJSON;
 using UnityEngine;
 
@@ -145,10 +146,11 @@ public class GamePlayedInformation : IComparable<GamePlayedInformation> {
     }
 
     /// <summary>
-    /// The folder name depends on the player name's hash, which keeps replays separate per player.
+    /// The folder name depends on the player name's hash, which keeps replays separate per player and is the
+    /// same in every run.
     /// </summary>
     static string GetReplaysDirectory() {
-        return "Replays" + GameTools.GetPlayerPseudo().GetHashCode();
+        return "Replays" + GameTools.GetPlayerPseudo().Aggregate(17, (hash, c) => hash * 31 + c);
     }
 
     public int CompareTo(GamePlayedInformation other) {

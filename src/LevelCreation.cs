@@ -40,6 +40,7 @@ public class LevelCreation : MonoBehaviour
     void Awake()
     {
         Instance = this;
+        ButtonRevenge.LockRevengeStarted = false;
         EventsManager.Instance.AddListener("TileMacro_Clicked", OnTileClicked);
     }
 

@@ -67,7 +67,7 @@ public class NetworkPlayer
 
     public List<int> GetAllMedals()
     {
-        return Medals;
+        return new List<int>(Medals);
     }
 
     public bool HasHiddenItem(string item)

@@ -1,9 +1,10 @@
 using UnityEngine;
 
 /// <summary>
-/// The game's scene changes: the scene left last, for "back".
+/// The game's scene changes: the scene left last, for "back". It sits on the object the start keeps, and every
+/// scene load, through it or straight through the engine, records the scene it leaves.
 /// </summary>
-public class ScenesManager
+public class ScenesManager : MonoBehaviour
 {
     public static string LastScene;
 
@@ -12,12 +13,24 @@ public class ScenesManager
     /// </summary>
     public static bool ForcedAwake;
 
+    private string m_scene;
+
+    void Awake()
+    {
+        m_scene = Application.loadedLevelName;
+    }
+
+    void OnLevelWasLoaded(int level)
+    {
+        LastScene = m_scene;
+        m_scene = Application.loadedLevelName;
+    }
+
     /// <summary>
-    /// Leaves this scene for that one, remembering this one.
+    /// Leaves this scene for that one.
     /// </summary>
     public static void LoadLevel(string scene)
     {
-        LastScene = Application.loadedLevelName;
         Application.LoadLevel(scene);
     }
 

@@ -45,7 +45,7 @@ public static class Program
 
     private static void BuildScreen()
     {
-        new GameObject("NetworkWrapper", typeof(NetworkWrapper), typeof(SuccesManager));
+        new GameObject("NetworkWrapper", typeof(NetworkWrapper), typeof(SuccesManager), typeof(ScenesManager));
         new GameObject("AdManager", typeof(AdManager)).GetComponent<AdManager>().InitializeAdProviders();
         ChartboostSDK.Chartboost.Started(true);
         s_pseudo = new GameObject("newLabelPseudo").AddComponent<UILabel>();

@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine (UnityEngine.Application): scene loads (every root object not kept by
-// DontDestroyOnLoad is destroyed; the host builds what the new scene holds), the data folder and OpenURL
+// DontDestroyOnLoad is destroyed, then what was kept gets OnLevelWasLoaded, with level 0 as scenes have no build
+// index here; the host builds what the new scene holds), the data folder and OpenURL
 // (the URLs are kept).
 using System.Collections.Generic;
 
@@ -35,6 +36,13 @@ namespace UnityEngine
                 }
             }
             loadedLevelName = name;
+            foreach (GameObject root in EngineHost.s_roots.ToArray())
+            {
+                foreach (Component component in root.GetComponentsInChildren<Component>())
+                {
+                    component.Send("OnLevelWasLoaded", 0);
+                }
+            }
         }
 
         public static AsyncOperation LoadLevelAsync(string levelName)

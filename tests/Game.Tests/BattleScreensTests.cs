@@ -42,6 +42,7 @@ public class BattleScreensTests : ServerTest
         }
         GamePlayedInformation.SaveToDisk();
         string folder = Directory.GetDirectories(root).Single();
+        Assert.Equal("Replays17", Path.GetFileName(folder));
         string kept = Path.Combine(folder, GamePlayedInformation.GamePlayedInformations.Find(info => info.Attacker == "A22").FileName);
         File.WriteAllText(kept, File.ReadAllText(kept).Replace("\"A", "\"Kept"));
         GamePlayedInformation.GamePlayedInformations.Add(new GamePlayedInformation(JSON.Parse("{\"name\":\"New\",\"date\":\"2/1/2026 10:00:00 AM\",\"elo_defender\":\"-7\"}"), "error", 0));
@@ -63,14 +64,14 @@ public class BattleScreensTests : ServerTest
     [Fact]
     public void AReportMarksItsAreaAndReplaysTheAttackInAnotherColour()
     {
-        GameTools.Player = new NetworkPlayer(JSON.Parse("{\"color\":\"2\"}"));
+        GameTools.Player = new NetworkPlayer(JSON.Parse("{\"color\":\"7\"}"));
         Add<MacroLevelCommon>("Map").Areas.Add(Add<AreaBehavior>("Area"));
         MacroLevelCommon.Instance.Areas[0].AreaId = 2;
         GameObject report = new GameObject("Report");
         report.SetActive(false);
         DebriefItem debrief = report.AddComponent<DebriefItem>();
         debrief.AreaID = 5;
-        debrief.ColorIndex = 2;
+        debrief.ColorIndex = 7;
         debrief.SoldierSkin = "Desert";
         debrief.LabelPseudo = Add<UILabel>("Pseudo", report);
         debrief.LabelPseudo.text = "Rival";
@@ -79,7 +80,7 @@ public class BattleScreensTests : ServerTest
         debrief.AreaPositions[1].position = new Vector3(7f, 0f, 0f);
         report.SetActive(true);
         Assert.Equal(new Vector3(7f, 0f, 0f), debrief.ColoredArea.transform.position);
-        Assert.Equal(ColorTool.GetColorFromIndex(2), debrief.ColoredArea.color);
+        Assert.Equal(ColorTool.GetColorFromIndex(7), debrief.ColoredArea.color);
 
         GameObject button = new GameObject("Replay", typeof(Collider), typeof(ButtonShowReplay));
         button.transform.parent = report.transform;
@@ -89,7 +90,7 @@ public class BattleScreensTests : ServerTest
         Assert.Equal("Rival", LevelAttackReplay.PlayerAttacker);
         Assert.Equal("Desert", SkinMacroBuilder.SoldierSkin);
         Assert.True(LevelAttack.ReplayMode && SkinMacroBuilder.Reversed && ScenesManager.ForcedAwake);
-        Assert.Equal(ColorTool.GetColorFromIndex(3), GameTools.Player.Color);
+        Assert.Equal(ColorTool.GetColorFromIndex(0), GameTools.Player.Color);
         Assert.Equal("LevelAttack", Application.loadedLevelName);
     }
 
@@ -116,6 +117,8 @@ public class BattleScreensTests : ServerTest
         Assert.Equal(ColorTool.GetColorFromIndex(4), GameTools.EnemyColor);
         Assert.Equal(new[] { 9 }, GameTools.Player.RevengesDone);
         Assert.True(ScoringLevel.IsRevenge);
+        Add<LevelCreation>("Code");
+        Assert.False(ButtonRevenge.LockRevengeStarted);
     }
 
     [Fact]
@@ -155,9 +158,11 @@ public class BattleScreensTests : ServerTest
     [Fact]
     public void NavigationGoesToTheAttackBackToTheLastSceneAndIntoMicroLevels()
     {
+        Application.LoadLevel("LevelSelection");
+        ScenesManager.LoadLevel("CreationMap");
         ButtonAttack attack = Add<ButtonAttack>("Attack");
         attack.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
-        Assert.Equal(string.Empty, Application.loadedLevelName);
+        Assert.Equal("CreationMap", Application.loadedLevelName);
         attack.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
         Assert.Equal("ChooseAttack", Application.loadedLevelName);
         Add<LoadPreviousScene>("Back").OnPress(true);
@@ -266,7 +271,7 @@ public class BattleScreensTests : ServerTest
     [Fact]
     public void TheFameDisplayShowsOwnedMedalsTheTitleAndThePlatinumName()
     {
-        GameTools.Player = new NetworkPlayer(JSON.Parse("{\"name\":\"Me\",\"title\":\"600\",\"items\":[\"5\"],\"medals\":[\"5\",\"7\"]}"));
+        GameTools.Player = new NetworkPlayer(JSON.Parse("{\"name\":\"Me\",\"title\":\"600\",\"items\":[\"5\",\"8\"],\"medals\":[\"5\",\"7\",\"8\"]}"));
         TitlesManager.Instance.Titles.Add(new TitlesManager.TitleInfos { Id = 600 });
         GameObject fame = new GameObject("Fame");
         fame.SetActive(false);
@@ -278,8 +283,9 @@ public class BattleScreensTests : ServerTest
         fame.SetActive(true);
 
         Assert.Equal("medal_5", root.Medals[0].spriteName);
-        Assert.False(root.Medals[1].gameObject.activeSelf || root.Medals[2].gameObject.activeSelf);
-        Assert.Equal(new[] { 5 }, GameTools.Player.GetAllMedals());
+        Assert.False(root.Medals[1].gameObject.activeSelf);
+        Assert.Equal("medal_8", root.Medals[2].spriteName);
+        Assert.Equal(new[] { 5, 8 }, GameTools.Player.GetAllMedals());
         Assert.Equal("Title_600", root.TitleSprite.spriteName);
         Assert.False(root.GoldSprites.activeSelf);
         Assert.Equal("Me", root.PlatiniumSprites.GetComponent<UILabel>().text);

@@ -15,7 +15,7 @@ public abstract class ServerTest : EngineTest
     protected ServerTest()
     {
         WWWRequest.ServerUrl = Server.Url;
-        new GameObject("NetworkWrapper", typeof(NetworkWrapper));
+        new GameObject("NetworkWrapper", typeof(NetworkWrapper), typeof(ScenesManager));
         GameTools.Player = null;
         TranslationBase.Instance.current.Texts.Clear();
         Analytics.Instance.Events.Clear();
