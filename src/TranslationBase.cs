@@ -18,10 +18,10 @@ public class TranslationBase
     }
 
     /// <summary>
-    /// The text for that key, or the key itself while no language is loaded.
+    /// The text for that key in the current language, or the key itself when it has none.
     /// </summary>
     public static string Translate(string key)
     {
-        return Instance != null ? Instance.GetTranslationFor(key) : key;
+        return Instance.GetTranslationFor(key);
     }
 }

@@ -12,7 +12,6 @@ public class BattleScreensTests : ServerTest
         ButtonRevenge.LockRevengeStarted = false;
         LevelAttack.PlayerToAttack = null;
         ScenesManager.LastScene = null;
-        TranslationBase.Instance = new TranslationBase(new TranslationTable());
     }
 
     private static T Add<T>(string name, GameObject parent = null) where T : Component

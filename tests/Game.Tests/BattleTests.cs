@@ -166,7 +166,6 @@ public class BattleTests : ServerTest
     [Fact]
     public void TheLifeGaugeNamesTheBossThenCountsDownAndWipesThePlayer()
     {
-        TranslationBase.Instance = new TranslationBase(new TranslationTable());
         TranslationBase.Instance.current.Texts["Boss_name_4"] = "Crusher";
         LifeGauge gauge = new GameObject("LifeGauge").AddComponent<LifeGauge>();
         gauge.VisualRoot = new GameObject("Visual");

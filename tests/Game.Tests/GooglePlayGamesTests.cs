@@ -23,7 +23,6 @@ public class GooglePlayGamesTests : ServerTest
 
         PlayerPrefs.DeleteAll();
         CreateAccount(NewName(), 0);
-        TranslationBase.Instance = new TranslationBase(new TranslationTable());
         GPGManager.Logout();
         GPGManager.Login();
         RunUntil(() => GameObject.Find("Popup") != null);

@@ -38,7 +38,6 @@ public class ProfileCreationTests : ServerTest
     [Fact]
     public void TheButtonTakesOnlyAValidNameAndATeamColour()
     {
-        TranslationBase.Instance = new TranslationBase(new TranslationTable());
         TranslationBase.Instance.current.Texts["Login_6"] = "Pseudo";
         foreach (string name in new[] { "A", "Fourteen_chars", "Dot.ted", "Spa ced", "Pseudo" })
         {
