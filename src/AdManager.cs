@@ -219,6 +219,7 @@ public class AdManager : MonoBehaviour
 	public void SwitchCurrentAdProvider()
 	{
 		CleanCurrentProvider();
+		m_eventsInit = false;
 		Array values = Enum.GetValues(typeof(AdProvider));
 		// Wraps around by enum index: Vungle(0) -> Chartboost(1) -> 2, which is past the length of
 		// 2, so it goes back to Vungle.

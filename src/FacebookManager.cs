@@ -46,6 +46,7 @@ internal static class FacebookManager
     {
         FB.Logout();
         s_friendIds.Clear();
+        CallLogOut();
     }
 
     public static void GetFriends()
@@ -316,14 +317,11 @@ internal static class FacebookManager
         return result;
     }
 
-    /// <summary>
-    /// This raises OnGetFriendsComplete, not OnLogOut.
-    /// </summary>
     internal static void CallLogOut()
     {
-        if (OnGetFriendsComplete != null)
+        if (OnLogOut != null)
         {
-            OnGetFriendsComplete();
+            OnLogOut();
         }
     }
 }

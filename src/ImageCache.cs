@@ -84,7 +84,7 @@ public class ImageCache
         if (File.Exists(localImagesVersionUrl))
         {
 
-            this.StartCoroutine(this.GetImagesVersionCSV(this.m_currentImagesVersion, "file:///" + localImagesVersionUrl, false));
+            this.StartCoroutine(this.GetImagesVersionCSV(this.m_currentImagesVersion, "file:///" + localImagesVersionUrl, true));
         }
     }
 
@@ -281,17 +281,18 @@ public class ImageCache
             using (WWW www = new WWW(url))
             {
                 yield return www;
+                Texture2D texture = www.texture;
 
                 if (string.IsNullOrEmpty(www.error))
                 {
-                    this.SaveTextureFile(pictureName, localUrl, www.texture);
+                    this.SaveTextureFile(pictureName, localUrl, texture);
                 }
                 else
                 {
                     Logger.LogError("Error Preloading picture " + pictureName, LogLevel.Error, "Shop");
                 }
                 // The texture is only written to disk, so it is destroyed to release its memory.
-                UnityEngine.Object.Destroy(www.texture);
+                UnityEngine.Object.Destroy(texture);
             }
         }
     }

@@ -33,11 +33,14 @@ public class AdManagerTests : ServerTest
         Console.SetOut(console);
         Assert.Contains("CB cached video success for Level Complete", log.ToString());
         Assert.False(m_ads.IsAdAvailable());
+        InitEvents();
         m_ads.PrepareAd(() => offered = true);
         EngineHost.Run(3.1f);
         Assert.False(offered);
         EngineHost.Run(3f);
         Assert.True(offered);
+        Assert.True(m_ads.IsAdAvailable());
+        m_ads.ShowVideoAd();
         Assert.True(m_ads.IsAdAvailable());
 
         InitEvents();

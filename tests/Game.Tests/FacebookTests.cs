@@ -70,7 +70,10 @@ public class FacebookTests : ServerTest
         RunUntil(() => ScoringLevel.PrismToAdd == prisms + 1);
 
         Assert.False(creation.Ranking.activeSelf);
+        bool loggedOut = false;
+        FacebookManager.OnLogOut += () => loggedOut = true;
         FacebookManager.Logout();
+        Assert.True(loggedOut);
         Assert.Empty(FacebookManager.FriendIds);
         Assert.False(FB.IsLoggedIn);
     }

@@ -54,8 +54,10 @@ public class ShopPicturesAndRateTests : ServerTest
         try
         {
             ImageCache again = new ImageCache(NetworkWrapper.Instance.StartCoroutine, "file://" + root + "/server/versions.csv", "file://" + root + "/server");
+            bool cacheLoaded = false;
+            again.OnCacheLoaded += () => cacheLoaded = true;
             again.Load();
-            Wait(1000);
+            RunUntil(() => cacheLoaded);
             again.PreLoadTexture("tank", new Booster());
             Wait(300);
             Assert.Equal(string.Empty, log.ToString());
