@@ -47,6 +47,14 @@ public class ButtonRevenge : MonoBehaviour
 		{
 			m_player = new NetworkPlayer(result);
 		}
+		else
+		{
+			// Without the opponent there is no attack: the fade is taken back and the lock let go.
+			StopAllCoroutines();
+			CameraFade.StartAlphaFade(Color.black, true, 0.3f, 0.0f);
+			LockRevengeStarted = false;
+			collider.enabled = true;
+		}
 	}
 
 	private IEnumerator StartRevenge()
@@ -61,7 +69,7 @@ public class ButtonRevenge : MonoBehaviour
 		ScoringLevel.MapScoringData = null;
 
 		ScoringLevel.IsRevenge = true;
-		// If the request fails, m_player stays null and this loop never ends.
+		// A failed request stops this coroutine in PlayerReceived.
 		while(m_player == null)
 		{
 			yield return new WaitForSeconds(0.1f);

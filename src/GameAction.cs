@@ -60,7 +60,7 @@ class GameAction {
         if (gameAction.UseValue2()) {
             gameAction.Value2 = int.Parse(action[offset++]);
         }
-        gameAction.Timer = float.Parse(action[offset++]);
+        gameAction.Timer = float.Parse(action[offset++], System.Globalization.CultureInfo.InvariantCulture);
          
         return gameAction;
     }

@@ -166,7 +166,7 @@ class GameHistory {
             if (action.Value2 != null) {
                 ret += action.Value2 + " ";
             }
-            ret += time + Separator;
+            ret += time.ToString(System.Globalization.CultureInfo.InvariantCulture) + Separator;
         }
 
         return ret;

@@ -22,6 +22,7 @@ public class LifeGauge : MonoBehaviour
     public UISprite BackgroundTimer;
 
     private float m_timeStart;
+    private int m_countdown;
     private Unit m_unit;
 
     private void Awake()
@@ -42,11 +43,11 @@ public class LifeGauge : MonoBehaviour
     public void SetUnitToDisplay( Unit unit )
     {
         // The countdown is measured from this moment, so calling this again restarts the four
-        // minutes, and the new coroutine runs alongside any earlier one.
+        // minutes, and the new coroutine ends any earlier one.
         m_timeStart = Time.time;
         // Started on NetworkWrapper rather than on this component, so the countdown keeps going
         // while this object is inactive.
-        NetworkWrapper.Instance.StartCoroutine(UpdateCount());
+        NetworkWrapper.Instance.StartCoroutine(UpdateCount(++m_countdown));
         m_unit = unit;
         ForeGround.gameObject.SetActive( true );
         Background.gameObject.SetActive( true );
@@ -130,7 +131,7 @@ public class LifeGauge : MonoBehaviour
         TweenPosition.Begin(gameObject, 0.2f, labelPos);
     }
 
-    private IEnumerator UpdateCount()
+    private IEnumerator UpdateCount(int countdown)
     {
         while (enabled)
         {
@@ -141,7 +142,7 @@ public class LifeGauge : MonoBehaviour
                 yield return new WaitForSeconds(0.1f);
             }
 
-            if (ClassicGameplay.Instance == null)
+            if (ClassicGameplay.Instance == null || countdown != m_countdown)
             {
                 yield break;
             }

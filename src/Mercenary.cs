@@ -146,11 +146,10 @@ public abstract class Mercenary : Soldier
                 foreach (Unit unitWithSameDestination in searchedUnit)
                 {
                     // Found good destination
-                    Vector3 dirBetween2 = Vector3.zero;
+                    Vector3 dirBetween2 = unitWithSameDestination.Destination;
                     float maxDist = float.MinValue;
-                    // Needs at least three units in the squad; smaller squads leave maxDist unused
-                    // and send units to the zero vector.
-                    for (int i = 0; i < squad.Units.Count - 2; i++)
+                    // A squad of one unit has no pair, so that unit keeps its destination.
+                    for (int i = 0; i < squad.Units.Count - 1; i++)
                     {
                         Vector3 dA = squad.Units[i].Destination - squad.Units[i + 1].Destination;
                         dA.Normalize();

@@ -74,6 +74,8 @@ public class MercenaryBoomer : Mercenary
             {
                 if (sqrDistance < range * Infos.RangeModifierSpecialWeapon * (range * Infos.RangeModifierSpecialWeapon))
                 {
+                    minDistance = sqrDistance;
+                    dirToFight = forward;
                     this.Target = fUnit;
                     break;
                 }
@@ -95,8 +97,6 @@ public class MercenaryBoomer : Mercenary
         if (Target != null)
         {
             Ray shootingRay = new Ray(this.Position, dirToFight);
-            // The ray uses minDistance and dirToFight, which are never set when a turtle is
-            // picked, so that check uses a zero-length ray.
             if (Physics.Raycast(shootingRay, Mathf.Sqrt(minDistance), 1 << LayerMask.NameToLayer("Not Walkable")))
             {
                 this.Target = null;

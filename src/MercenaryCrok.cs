@@ -76,6 +76,8 @@ public class MercenaryCrok : Mercenary
                     if (m_shootTimers.ContainsKey((Turret)fUnit) && m_shootTimers[(Turret)fUnit] > 0)
                         continue;
                     
+                    minDistance = sqrDistance;
+                    dirToFight = forward;
                     this.Target = fUnit;
                     break;
                 }
@@ -146,13 +148,16 @@ public class MercenaryCrok : Mercenary
             bullet.InitialDirection = LookDirection;
             
             // The cooldown is stored for this turret only.
+            bool firstShot = !m_shootTimers.ContainsKey(turret);
             m_shootTimers[turret] = Infos.ShootCooldown;
-            // A handler is added on every shot, so one turret can collect several; each one
-            // removes its timer on death.
-            turret.OnDeath += (t) =>
+            // The handler is added on the first shot at this turret; it removes its timer on death.
+            if (firstShot)
             {
-                m_shootTimers.Remove(t);
-            }; 
+                turret.OnDeath += (t) =>
+                {
+                    m_shootTimers.Remove(t);
+                };
+            }
         }
 
         Target = null;

@@ -110,11 +110,15 @@ public class BattleScreensTests : ServerTest
         Assert.False(ButtonRevenge.LockRevengeStarted);
 
         revenge.PlayerVersion = "1.0";
+        revenge.PlayerName = NewName();
+        revenge.ClickRevenge();
+        RunUntil(() => !ButtonRevenge.LockRevengeStarted);
+        revenge.PlayerName = rival;
         revenge.ClickRevenge();
         RunUntil(() => Application.loadedLevelName == "LevelAttack");
         Assert.Equal(rival, LevelAttack.PlayerToAttack.Name);
         Assert.Equal(ColorTool.GetColorFromIndex(4), GameTools.EnemyColor);
-        Assert.Equal(new[] { 9 }, GameTools.Player.RevengesDone);
+        Assert.Equal(new[] { 9, 9 }, GameTools.Player.RevengesDone);
         Assert.True(ScoringLevel.IsRevenge);
         Add<LevelCreation>("Code");
         Assert.False(ButtonRevenge.LockRevengeStarted);

@@ -79,7 +79,13 @@ public class BattleTests : ServerTest
     {
         MercenaryCrok crok = Hire(new MercenaryCrok { Infos = new MercenaryCrokInfos() });
         Vector3 destination = new Vector3(0f, 0f, 4f);
+        Squad players = new Squad(0);
+        Unit near = new Unit { Destination = new Vector3(1f, 0f, 4f) };
+        players.Add(near);
+        players.Add(new Unit { Destination = destination });
+        SoldiersManager.Instance.AddSquad(players);
         crok.SetDestination(ref destination);
+        Assert.Equal(new Vector3(3f, 0f, 4f), near.Destination);
         Turret turret = Enemy(new Turret(), new Vector3(0f, 0f, 12f), 100);
 
         RunUntil(() => turret.IsCorked);
@@ -187,6 +193,7 @@ public class BattleTests : ServerTest
         Assert.Equal("Legs Crusher  -Gun- Boss_initiale_61", gauge.Label.text);
         Assert.Equal(0.25f, gauge.ForeGround.transform.localScale.x);
         ClassicGameplay.Instance.State = ClassicGameplay.GameState.Playing;
+        gauge.SetUnitToDisplay(boss);
         for (int second = 0; second < 232; second++)
         {
             EngineHost.Frame(1f);
@@ -200,6 +207,7 @@ public class BattleTests : ServerTest
         UI.Instance.InputsGameplay.CanMove = true;
         EngineHost.Run(5f);
         Assert.True(crok.IsDead);
+        Assert.Single(UI.Instance.CameraUI.GetComponentsInChildren<UITexture>());
         Assert.Equal(ClassicGameplay.GameState.GameOver, ClassicGameplay.Instance.State);
     }
 }

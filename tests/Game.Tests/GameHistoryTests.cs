@@ -7,7 +7,7 @@ public class GameHistoryTests : EngineTest
 {
     public GameHistoryTests()
     {
-        Thread.CurrentThread.CurrentCulture = CultureInfo.InvariantCulture;
+        Thread.CurrentThread.CurrentCulture = new CultureInfo("fr-FR");
         LevelAttack.OpponentMapDescription = new MapDescription();
         LevelAttack.CurrentMapToAttackSelected = 0;
     }
