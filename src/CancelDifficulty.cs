@@ -110,7 +110,7 @@ public class CancelDifficulty : MonoBehaviour
             {
                 if (item != ShowDifficultySelector.CurrentArea)
                 {
-                    Destroy(item);
+                    Destroy(item.gameObject);
                 }
             }
         }

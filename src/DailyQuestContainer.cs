@@ -62,7 +62,11 @@ public class DailyQuestContainer : MonoBehaviour
 		// a parameter for the title label.
 		if (DailyQuest.QuestColor != -1)
 		{
-			UILabelParameters uILabelParameters = Title.gameObject.AddComponent<UILabelParameters>();
+			UILabelParameters uILabelParameters = Title.GetComponent<UILabelParameters>();
+			if (uILabelParameters == null)
+			{
+				uILabelParameters = Title.gameObject.AddComponent<UILabelParameters>();
+			}
 			uILabelParameters.Parameters = new System.Collections.Generic.List<string>();
 			string translationFor = TranslationBase.Instance.GetTranslationFor("Color_" + DailyQuest.QuestColor);
 			uILabelParameters.Parameters.Add(translationFor);
@@ -168,6 +172,7 @@ public class DailyQuestContainer : MonoBehaviour
 				{
 					RewardButton.enabled = true;
 					RewardButton.gameObject.SetActive(true);
+					RewardRect.SetActive(false);
 				}
 			}
 			UpdateProgressBar();

@@ -58,21 +58,17 @@ public static class GenericTool
                        (one.y - two.y) * (one.y - two.y));
     }
 
-    /// <summary>
-    /// Vector3 is a struct passed by value, so assigning the parameter changes only the local copy
-    /// and the caller's vector keeps its values.
-    /// </summary>
-    public static void SetXZ(this Vector3 vector, Vector3 other)
+    public static void SetXZ(this ref Vector3 vector, Vector3 other)
     {
-        vector = new Vector3(other.x, vector.y, vector.z);
+        vector = new Vector3(other.x, vector.y, other.z);
     }
 
-    public static void SetX(this Vector3 vector, float x)
+    public static void SetX(this ref Vector3 vector, float x)
     {
         vector = new Vector3(x, vector.y, vector.z);
     }
 
-    public static void SetY(this Vector3 vector, float y)
+    public static void SetY(this ref Vector3 vector, float y)
     {
         vector = new Vector3(vector.x, y, vector.z);
     }
@@ -159,14 +155,14 @@ public static class GenericTool
     }
 
     /// <summary>
-    /// maxValue is not read; the overshoot key is always 1.22. With the default defaultScale the
-    /// tween starts from zero scale.
+    /// maxValue is the overshoot key. With the default defaultScale the tween starts from zero
+    /// scale.
     /// </summary>
     public static void TweenScaleBump2(GameObject gameObject, Vector3 scale, float timing = 0.3f, Vector3 defaultScale = new Vector3(), float maxValue = 1.22f)
     {
         gameObject.transform.localScale = defaultScale;
         TweenScale tw = TweenScale.Begin(gameObject, timing, scale);
-        tw.animationCurve.AddKey(0.46f, 1.22f);
+        tw.animationCurve.AddKey(0.46f, maxValue);
         tw.animationCurve.AddKey(0.7f, 0.96f);
     }
 
@@ -328,7 +324,7 @@ public static class GenericTool
             }
         }
 
-        RenderTexture rt = new RenderTexture((int)finalScreenShotCamera.pixelWidth, (int)finalScreenShotCamera.pixelHeight, 0, RenderTextureFormat.ARGBHalf);
+        RenderTexture rt = new RenderTexture((int)finalScreenShotCamera.pixelWidth, (int)finalScreenShotCamera.pixelHeight, 24, RenderTextureFormat.ARGBHalf);
         rt.filterMode = FilterMode.Trilinear;
 
         Camera.main.targetTexture = rt;

@@ -17,7 +17,7 @@ public class LockTerritoryButton : MonoBehaviour
 
     /// <summary>
     /// The collider is turned off first to block repeated clicks. It comes back on only when the
-    /// player cannot pay.
+    /// player cannot pay or the wild area cannot be claimed.
     /// </summary>
     private void OnClick()
     {
@@ -173,7 +173,7 @@ public class LockTerritoryButton : MonoBehaviour
         TerritoryChoice choice = TerritoriesManager.Instance.GetTerritoryChoice(Wild.AreaId);
 
         // Takes effect only while LevelCreation is waiting to choose an area and the choice is
-        // available. Otherwise the click changes nothing.
+        // available. Otherwise the click changes nothing and the button stays usable.
         if (LevelCreation.Instance != null &&
             LevelCreation.Instance.State == LevelCreation.LevelCreationState.ChooseTerritory &&
             choice.Available && LevelCreation.Instance.WaitingAreaExtension)
@@ -185,6 +185,10 @@ public class LockTerritoryButton : MonoBehaviour
             AreaBehavior newArea = MacroLevelCommon.Instance.CreateArea(Wild.AreaId, difficulty, false);
             LevelCreation.Instance.TerritoryUnlockedAnimation(Wild, newArea);
             AudioController.Play("Gui_Area_Unlock");
+        }
+        else
+        {
+            collider.enabled = true;
         }
     }
 

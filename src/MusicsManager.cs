@@ -90,7 +90,7 @@ public class MusicsManager : MonoBehaviour
 			SetAudioSettings(infos.AudioItemA, 1f, 0f, m_secondaryMusic.audioTime, playSecondary: false);
 		}
 		StartMusic();
-		if (m_mainMusic == null)
+		if (m_mainMusic == null && !m_lockPlayMusic)
 		{
 			Logger.LogError("can't find music : |" + infos.AudioItemA + "|", LogLevel.Normal, "NONE");
 		}
@@ -245,9 +245,13 @@ public class MusicsManager : MonoBehaviour
 				return newMusic;
 			}
 		}
-		// When no entry matches the scene, a track is built from the default. For example, if the
-		// pick is 5, a default name "Music_X" becomes "Music_5", and the A and B tracks use the
-		// same number.
+		// When no entry matches the scene, a track is built from the default, once per scene. For
+		// example, if the pick is 5, a default name "Music_X" becomes "Music_5", and the A and B
+		// tracks use the same number.
+		if (m_currentMusic != null && m_currentMusic.SceneName == levelName)
+		{
+			return m_currentMusic;
+		}
 		MusicInfos musicInfos = new MusicInfos();
 		musicInfos.SceneName = levelName;
 		musicInfos.Ambiance = DefaultMusic.Ambiance;

@@ -97,7 +97,7 @@ public class ValidateDifficulty : MonoBehaviour {
 		{
 			if(otherArea != area)
 			{
-				Destroy(otherArea);
+				Destroy(otherArea.gameObject);
 			}
 		}
 		

@@ -79,6 +79,9 @@ public class AudioTests : EngineTest
         Assert.Equal("Music_6_A", Playing);
         manager.PlaySecondaryMusic();
         Assert.Equal("Music_6_B", Playing);
+        manager.IndexRandomMusic[0] = 7;
+        manager.PlayNormalMusic("LevelAttack");
+        Assert.Equal("Music_6_A", Playing);
     }
 
     [Fact]

@@ -208,6 +208,7 @@ public class BuildingMapTests : ServerTest
         button.Wild.AreaId = 2;
         Click(button);
         Assert.Single(MacroLevelCommon.Instance.Areas);
+        Assert.True(button.collider.enabled);
 
         m_creation.State = LevelCreation.LevelCreationState.ChooseTerritory;
         m_creation.WaitingAreaExtension = true;
@@ -302,12 +303,15 @@ public class BuildingMapTests : ServerTest
         Release();
         ShowDifficultySelector selector;
         AreaBehavior chosen = Preview(2, out selector);
+        GameObject unchosen = Child(MacroLevelCommon.Instance.gameObject, "Preview3", typeof(AreaBehavior));
+        TerritoryDifficultySelector.CurrentEditedArea[3] = unchosen.GetComponent<AreaBehavior>();
         ValidateDifficulty validate = Child(chosen.transform.Find("Buttons").gameObject, "Validate", typeof(Collider), typeof(ValidateDifficulty)).GetComponent<ValidateDifficulty>();
         validate.DifficultySelector = selector;
         Click(validate);
         EngineHost.Run(1f);
 
         Assert.Same(chosen, MacroLevelCommon.Instance.Areas[0]);
+        Assert.True(unchosen == null);
         Assert.Equal(0, m_cannon.CurrentCount);
         Assert.Contains("TerritoryLevelUp 1 1 2", Analytics.Instance.Events);
         Assert.Equal("[{\"area\":\"1\",\"difficulty\":\"2\"}]", PlayerPrefs.GetString("Level"));

@@ -18,6 +18,10 @@ public class GenericToolTests : EngineTest
         Assert.Equal(-90f, GenericTool.AngleSigned(Vector3.right, Vector3.forward, Vector3.up), 3);
         Assert.Equal(-0.183f, GenericTool.GetDistanceAngle(6.2f, 0.1f), 3);
         Assert.Equal(2, GenericTool.GetNavmeshMaskFromLayer("Not Walkable"));
+        one.SetX(7f);
+        one.SetY(8f);
+        one.SetXZ(two);
+        Assert.Equal(new Vector3(4f, 8f, 15f), one);
     }
 
     [Fact]
