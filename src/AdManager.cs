@@ -101,8 +101,7 @@ public class AdManager : MonoBehaviour
 	public void InitializeAdProviders()
 	{
 		AdProvider[] values = (AdProvider[])Enum.GetValues(typeof(AdProvider));
-		AdProvider[] array = values;
-		foreach (AdProvider value in array)
+		foreach (AdProvider value in values)
 		{
 			// Every provider is initialised up front, whichever one is current, so that switching
 			// later needs no further init.
@@ -181,11 +180,11 @@ public class AdManager : MonoBehaviour
 		if (Instance == null)
 		{
 			Instance = this;
-			UnityEngine.Object.DontDestroyOnLoad(base.gameObject);
+			DontDestroyOnLoad(gameObject);
 		}
 		else
 		{
-			UnityEngine.Object.Destroy(base.gameObject);
+			Destroy(gameObject);
 		}
 	}
 
@@ -223,14 +222,14 @@ public class AdManager : MonoBehaviour
 		Array values = Enum.GetValues(typeof(AdProvider));
 		// Wraps around by enum index: Vungle(0) -> Chartboost(1) -> 2, which is past the length of
 		// 2, so it goes back to Vungle.
-		int num = (int)(m_currentAdProvider + 1);
-		if (num >= values.Length)
+		int nextIndex = (int)m_currentAdProvider + 1;
+		if (nextIndex >= values.Length)
 		{
-			m_currentAdProvider = (AdProvider)(int)values.GetValue(0);
+			m_currentAdProvider = (AdProvider)values.GetValue(0);
 		}
 		else
 		{
-			m_currentAdProvider = (AdProvider)(int)values.GetValue(num);
+			m_currentAdProvider = (AdProvider)values.GetValue(nextIndex);
 		}
 	}
 

@@ -62,23 +62,22 @@ public class DailyQuestContainer : MonoBehaviour
 		// a parameter for the title label.
 		if (DailyQuest.QuestColor != -1)
 		{
-			UILabelParameters uILabelParameters = Title.GetComponent<UILabelParameters>();
-			if (uILabelParameters == null)
+			UILabelParameters labelParameters = Title.GetComponent<UILabelParameters>();
+			if (labelParameters == null)
 			{
-				uILabelParameters = Title.gameObject.AddComponent<UILabelParameters>();
+				labelParameters = Title.gameObject.AddComponent<UILabelParameters>();
 			}
-			uILabelParameters.Parameters = new System.Collections.Generic.List<string>();
-			string translationFor = TranslationBase.Instance.GetTranslationFor("Color_" + DailyQuest.QuestColor);
-			uILabelParameters.Parameters.Add(translationFor);
+			labelParameters.Parameters = new System.Collections.Generic.List<string>();
+			labelParameters.Parameters.Add(TranslationBase.Instance.GetTranslationFor("Color_" + DailyQuest.QuestColor));
 		}
 		Title.text = DailyQuest.ID;
 		// Only one reward type can be set, so at most one of these four counts is above zero.
-		int num = ((DailyQuest.DailyRewardType == DailyRewardType.XP) ? DailyQuest.rewardCount : 0);
-		int num2 = ((DailyQuest.DailyRewardType == DailyRewardType.SOFT) ? DailyQuest.rewardCount : 0);
-		int num3 = ((DailyQuest.DailyRewardType == DailyRewardType.HARD) ? DailyQuest.rewardCount : 0);
-		int num4 = ((DailyQuest.DailyRewardType == DailyRewardType.CARD) ? DailyQuest.rewardCount : 0);
-		FinishObj.SetActive(value: false);
-		XSprite.SetActive(value: true);
+		int xpCount = DailyQuest.DailyRewardType == DailyRewardType.XP ? DailyQuest.rewardCount : 0;
+		int softCount = DailyQuest.DailyRewardType == DailyRewardType.SOFT ? DailyQuest.rewardCount : 0;
+		int hardCount = DailyQuest.DailyRewardType == DailyRewardType.HARD ? DailyQuest.rewardCount : 0;
+		int cardCount = DailyQuest.DailyRewardType == DailyRewardType.CARD ? DailyQuest.rewardCount : 0;
+		FinishObj.SetActive(false);
+		XSprite.SetActive(true);
 		RewardButton.gameObject.SetActive(DailyQuest.State == SuccesState.Unlocked);
 		RewardButton.enabled = DailyQuest.State == SuccesState.Unlocked;
 		// The reward graphic is shown only while the quest is still locked.
@@ -87,40 +86,40 @@ public class DailyQuestContainer : MonoBehaviour
 		{
 			// Completed quests get the faded styling and stop here; card counts are not passed to
 			// the complete-state view.
-			InitialiseCompleteState(num3, num, num2);
+			InitialiseCompleteState(hardCount, xpCount, softCount);
 			m_initialised = true;
 			return;
 		}
 		// A single space keeps the label blank when every count is zero.
 		RewardCountLabel.text = " ";
-		if (num > 0)
+		if (xpCount > 0)
 		{
-			RewardCountLabel.text = num.ToString();
+			RewardCountLabel.text = xpCount.ToString();
 		}
-		if (num2 > 0)
+		if (softCount > 0)
 		{
-			RewardCountLabel.text = num2.ToString();
+			RewardCountLabel.text = softCount.ToString();
 		}
-		if (num3 > 0)
+		if (hardCount > 0)
 		{
-			RewardCountLabel.text = num3.ToString();
+			RewardCountLabel.text = hardCount.ToString();
 		}
-		if (num4 > 0)
+		if (cardCount > 0)
 		{
-			RewardCountLabel.text = num4.ToString();
+			RewardCountLabel.text = cardCount.ToString();
 		}
-		XPRewardObj.SetActive(num > 0);
-		SCRewardObj.SetActive(num2 > 0);
-		HCRewardObj.SetActive(num3 > 0);
+		XPRewardObj.SetActive(xpCount > 0);
+		SCRewardObj.SetActive(softCount > 0);
+		HCRewardObj.SetActive(hardCount > 0);
 		m_initialised = true;
 	}
 
 	private void InitialiseCompleteState(int HCCount, int xpCount, int SoftCount)
 	{
 		// Faded colours used for rewards that have already been claimed.
-		Color color = new Color(0.8156863f, 0.8156863f, 0.8156863f, 0.45882353f);
-		Color color2 = new Color(0.3529412f, 0.34509805f, 0.3372549f, 0.3529412f);
-		FinishObj.SetActive(value: true);
+		Color lightFadedColor = new Color(0.8156863f, 0.8156863f, 0.8156863f, 0.45882353f);
+		Color darkFadedColor = new Color(0.3529412f, 0.34509805f, 0.3372549f, 0.3529412f);
+		FinishObj.SetActive(true);
 		Color playerColor = GameTools.PlayerColor;
 		playerColor.a = 0.5f;
 		FinishObj.GetComponentInChildren<UILabel>().effectColor = playerColor;
@@ -129,19 +128,18 @@ public class DailyQuestContainer : MonoBehaviour
 		// excludes its upper bound.
 		FinishObj.transform.localRotation = Quaternion.Euler(new Vector3(0f, 0f, Random.Range(-10, 10)));
 		FinishObj.transform.localPosition += new Vector3(Random.Range(-20, 20), Random.Range(-10, 20), 0f);
-		RewardCountLabel.color = color2;
-		UIWidget[] componentsInChildren = XSprite.GetComponentsInChildren<UIWidget>();
-		foreach (UIWidget uIWidget in componentsInChildren)
+		RewardCountLabel.color = darkFadedColor;
+		foreach (UIWidget widget in XSprite.GetComponentsInChildren<UIWidget>())
 		{
-			uIWidget.color = color2;
+			widget.color = darkFadedColor;
 		}
-		KeyLabel.GetComponent<UIWidget>().color = color2;
-		KeySprite.GetComponent<UIWidget>().color = color2;
-		KeyX.GetComponent<UIWidget>().color = color2;
-		XPRewardObj.GetComponent<UILabel>().color = color2;
-		XPRewardObj.GetComponent<UILabel>().effectColor = color;
-		SCRewardObj.GetComponent<UIWidget>().color = color;
-		HCRewardObj.GetComponent<UIWidget>().color = color;
+		KeyLabel.GetComponent<UIWidget>().color = darkFadedColor;
+		KeySprite.GetComponent<UIWidget>().color = darkFadedColor;
+		KeyX.GetComponent<UIWidget>().color = darkFadedColor;
+		XPRewardObj.GetComponent<UILabel>().color = darkFadedColor;
+		XPRewardObj.GetComponent<UILabel>().effectColor = lightFadedColor;
+		SCRewardObj.GetComponent<UIWidget>().color = lightFadedColor;
+		HCRewardObj.GetComponent<UIWidget>().color = lightFadedColor;
 		XPRewardObj.SetActive(xpCount > 0);
 		SCRewardObj.SetActive(SoftCount > 0);
 		HCRewardObj.SetActive(HCCount > 0);
@@ -185,7 +183,6 @@ public class DailyQuestContainer : MonoBehaviour
 		int currentValue = DailyQuest.GetCurrentValue();
 		// A threshold of 0 is guarded to avoid a division by zero; in that case the bar shows 0
 		// and the label shows "0/1".
-		float num = ((tresholdValue != 0) ? ((float)currentValue / (float)tresholdValue) : 0f);
 		if (DailyQuest.State == SuccesState.Unlocked || DailyQuest.State == SuccesState.Completed)
 		{
 			ProgressLabel.text = " ";
@@ -200,7 +197,7 @@ public class DailyQuestContainer : MonoBehaviour
 			}
 			else
 			{
-				ProgressBar.value = (float)currentValue / (float)tresholdValue;
+				ProgressBar.value = (float)currentValue / tresholdValue;
 			}
 		}
 	}
@@ -222,11 +219,11 @@ public class DailyQuestContainer : MonoBehaviour
 
 	public IEnumerator SuccessAnimation()
 	{
-		FinishObj.SetActive(value: true);
+		FinishObj.SetActive(true);
 		// Runs Initialise again so the quest's new state restyles the entry before the bump
 		// animation plays.
 		Initialise();
 		yield return new WaitForSeconds(0.2f);
-		GenericTool.TweenScaleBumpIn(base.gameObject, Vector3.one);
+		GenericTool.TweenScaleBumpIn(gameObject, Vector3.one);
 	}
 }

@@ -105,17 +105,15 @@ public class MusicsManager : MonoBehaviour
 		ResetVolumes();
 		if (!m_playSecondary)
 		{
-			MusicInfos musicInfos = m_currentMusic;
-			if (!(musicInfos == null))
+			if (m_currentMusic != null)
 			{
-				float volume = 1f;
 				if (m_mainMusic != null)
 				{
-					SetAudioSettings(musicInfos.AudioItemB, volume, 0f, m_mainMusic.audioTime, playSecondary: true);
+					SetAudioSettings(m_currentMusic.AudioItemB, 1f, 0f, m_mainMusic.audioTime, playSecondary: true);
 				}
 				else
 				{
-					SetAudioSettings(musicInfos.AudioItemB, volume, 0f, 0f, playSecondary: true);
+					SetAudioSettings(m_currentMusic.AudioItemB, 1f, 0f, 0f, playSecondary: true);
 				}
 				StartMusic();
 			}
@@ -180,16 +178,15 @@ public class MusicsManager : MonoBehaviour
 		}
 		// Pausing only records the track and its position; ResumeCurrentMusic replays it from that
 		// point.
-		MusicInfos musicInfos = m_currentMusic;
-		if (!(musicInfos == null))
+		if (m_currentMusic != null)
 		{
 			if (m_mainMusic != null)
 			{
-				SetAudioSettings(musicInfos.AudioItemA, m_volume, 0f, m_mainMusic.audioTime, playSecondary: false);
+				SetAudioSettings(m_currentMusic.AudioItemA, m_volume, 0f, m_mainMusic.audioTime, playSecondary: false);
 			}
 			else if (m_secondaryMusic != null)
 			{
-				SetAudioSettings(musicInfos.AudioItemB, m_volume, 0f, m_secondaryMusic.audioTime, playSecondary: true);
+				SetAudioSettings(m_currentMusic.AudioItemB, m_volume, 0f, m_secondaryMusic.audioTime, playSecondary: true);
 			}
 			m_paused = true;
 		}
@@ -256,9 +253,9 @@ public class MusicsManager : MonoBehaviour
 		musicInfos.SceneName = levelName;
 		musicInfos.Ambiance = DefaultMusic.Ambiance;
 		musicInfos.Crossfade = DefaultMusic.Crossfade;
-		string text = IndexRandomMusic[Random.Range(0, IndexRandomMusic.Count)].ToString();
-		musicInfos.AudioItemA = DefaultMusic.AudioItemA.Replace("X", text);
-		musicInfos.AudioItemB = DefaultMusic.AudioItemB.Replace("X", text);
+		string musicNumber = IndexRandomMusic[Random.Range(0, IndexRandomMusic.Count)].ToString();
+		musicInfos.AudioItemA = DefaultMusic.AudioItemA.Replace("X", musicNumber);
+		musicInfos.AudioItemB = DefaultMusic.AudioItemB.Replace("X", musicNumber);
 		m_currentMusic = musicInfos;
 		return musicInfos;
 	}
