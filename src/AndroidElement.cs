@@ -10,7 +10,7 @@ public class AndroidElement : MonoBehaviour
 	{
 		UIButton component = GetComponent<UIButton>();
 		// Uses Unity's overloaded null check, so a destroyed UIButton also counts as missing.
-		if (!(component == null))
+		if (component != null)
 		{
 			component.UpdateColor(true, true);
 		}

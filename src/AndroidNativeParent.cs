@@ -5,7 +5,7 @@ public class AndroidNativeParent : MonoBehaviour
 	private void Awake()
 	{
 		// Forces the object active and keeps it across scene loads.
-		base.gameObject.SetActive(value: true);
-		Object.DontDestroyOnLoad(base.gameObject);
+		gameObject.SetActive(true);
+		DontDestroyOnLoad(gameObject);
 	}
 }

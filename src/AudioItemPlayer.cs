@@ -22,7 +22,7 @@ public class AudioItemPlayer : MonoBehaviour
 
 	private void Start()
 	{
-		if (base.enabled && trigger == Trigger.OnStart)
+		if (enabled && trigger == Trigger.OnStart)
 		{
 			AudioController.Play(AudioItem);
 		}
@@ -32,7 +32,7 @@ public class AudioItemPlayer : MonoBehaviour
 	{
 		// A hover message carries both directions, so isOver picks between the mouse-over and
 		// mouse-out triggers.
-		if (base.enabled && ((isOver && trigger == Trigger.OnMouseOver) || (!isOver && trigger == Trigger.OnMouseOut)))
+		if (enabled && ((isOver && trigger == Trigger.OnMouseOver) || (!isOver && trigger == Trigger.OnMouseOut)))
 		{
 			AudioController.Play(AudioItem);
 		}
@@ -41,7 +41,7 @@ public class AudioItemPlayer : MonoBehaviour
 	private void OnPress(bool isPressed)
 	{
 		// A single OnPress(bool) message covers both the press and the release triggers.
-		if (base.enabled && ((isPressed && trigger == Trigger.OnPress) || (!isPressed && trigger == Trigger.OnRelease)))
+		if (enabled && ((isPressed && trigger == Trigger.OnPress) || (!isPressed && trigger == Trigger.OnRelease)))
 		{
 			AudioController.Play(AudioItem);
 		}
@@ -49,7 +49,7 @@ public class AudioItemPlayer : MonoBehaviour
 
 	private void OnClick()
 	{
-		if (base.enabled && trigger == Trigger.OnClick)
+		if (enabled && trigger == Trigger.OnClick)
 		{
 			AudioController.Play(AudioItem);
 		}

@@ -94,13 +94,13 @@ internal static class FacebookManager
             return;
         }
 
-        int numvar = arrayFriendId.Count;
+        int invitedCount = arrayFriendId.Count;
 
-        NetworkWrapper.Instance.InviteFriends(numvar, FriendsInvited);
+        NetworkWrapper.Instance.InviteFriends(invitedCount, FriendsInvited);
 
         // The count is subtracted straight away, without waiting for FriendsInvited, so it drops
         // even if the server call then fails.
-        GameTools.Player.InviteRemaining -= numvar;
+        GameTools.Player.InviteRemaining -= invitedCount;
     }
 
     private static void FriendsInvited(HttpServiceJSONCall.ConnectionState connectionState, JSONNode jsonNode)

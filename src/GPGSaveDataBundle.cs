@@ -39,8 +39,7 @@ public class GPGSaveDataBundle
                 // The binder accepts only this type's full name and ignores the assembly. Any
                 // other type throws, and the catch turns it into null.
                 binaryFormatter.Binder = new BundleOnlyBinder();
-                var obj = (GPGSaveDataBundle)binaryFormatter.Deserialize(stream);
-                return obj;
+                return (GPGSaveDataBundle)binaryFormatter.Deserialize(stream);
             }
             catch (Exception e)
             {

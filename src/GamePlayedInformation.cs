@@ -38,7 +38,6 @@ public class GamePlayedInformation : IComparable<GamePlayedInformation> {
 	/// "elo_defender".
 	/// </summary>
 	public GamePlayedInformation(JSONNode node, string date, int elo) {
-        int pos = 0;
         Attacker = (string)node["name"];
         AttackerID = node["id"].AsInt;
         ColorId = node["color"].AsInt;
@@ -87,7 +86,6 @@ public class GamePlayedInformation : IComparable<GamePlayedInformation> {
     public static void SaveToDisk() {
         CheckDirectory();
 
-        List<string> previousText = new List<string>();
         if (GamePlayedInformations.Count > MAX_REPLAYS) {
             GamePlayedInformations.Sort();
 

@@ -89,8 +89,6 @@ public class LevelCreation_Menu : MonoBehaviour
 	{
 		m_codeUpdater = GameObject.Find("CreationMapRoot/Code").GetComponent<LevelCreation>();
 		
-        GameObject AllPlayers = GameObject.Find("Players");
-
         m_playerLogin = GameTools.GetPlayerPseudo();
 		m_disableEvents = false;
 

@@ -264,7 +264,6 @@ public class LifeGauge : MonoBehaviour
                     if (unit is Soldier)
                     {
                         var soldier = (Soldier)unit;
-                        var change = 1-alpha;
                         soldier.Sprite.SetColor(new Color(0,0,0,alpha));
                         if (unit.Flag != null)
                         {
@@ -303,7 +302,6 @@ public class LifeGauge : MonoBehaviour
                     if (unit is Soldier)
                     {
                         var soldier = (Soldier)unit;
-                        var change = alpha;
                         soldier.Sprite.SetColor(new Color(0, 0, 0, alpha));
                         if (unit.Flag != null)
                         {

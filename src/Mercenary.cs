@@ -220,10 +220,10 @@ public abstract class Mercenary : Soldier
         }
         // Above 75% health there is no flashing; lower health flashes faster with shorter pauses,
         // and at 10% or below the flashing never pauses.
-        float healthRatio = (float)(this.Life)/ ((float)m_initialLife);
+        float healthRatio = (float)Life / m_initialLife;
         
         float divisionCoef = 0.15f;
-        float factorTimeClampBRetroTmp = 0;
+        float pauseBetweenFlashes = 0;
 
         if(healthRatio > 0.75f)
         {
@@ -232,16 +232,16 @@ public abstract class Mercenary : Soldier
         else if(healthRatio > 0.4f)
         {
             divisionCoef = 0.25f;
-            factorTimeClampBRetroTmp = 1f;            
+            pauseBetweenFlashes = 1f;            
         }
         else if(healthRatio > 0.1f)
         {            
             divisionCoef = 0.15f;
-            factorTimeClampBRetroTmp = 0.25f;
+            pauseBetweenFlashes = 0.25f;
         }
         
         m_timeBetweenLifeColor += Time.deltaTime;
-        if(m_timeBetweenLifeColor < factorTimeClampBRetroTmp)
+        if(m_timeBetweenLifeColor < pauseBetweenFlashes)
             return;
 
         m_lifeColorTimer += Time.deltaTime;
@@ -428,7 +428,6 @@ public abstract class Mercenary : Soldier
                         {
                             Soldier soldier = (Soldier)unit;
                             Sprite sprite = soldier.Sprite;
-                            float factor = 1f - ratio;
 
                             sprite.SetColor(new Color(0f, 0f, 0f, ratio));
                             

@@ -36,8 +36,6 @@ public class UIResizablePanel : MonoBehaviour
 
         if (FreeResolutionMatching == true)
         {
-            Vector4 currentRange = panel.clipRange;
-
             // Free matching ignores the presets: width is 1000 scaled by aspect over 4:3, giving
             // 1000 at 4:3 and about 1333 at 16:9.
             width = 1000 * ShopCamera.aspect / (4.0f / 3.0f);
